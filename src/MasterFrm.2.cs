@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Microsoft.Office.Core;
-using MelraRexWorker;
-using MelraRexLicense;
 using MSPowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 namespace MelraRex

@@ -6,7 +6,6 @@ using System.IO;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
 using System.Xml;
-using AxSHDocVw;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace MelraRex

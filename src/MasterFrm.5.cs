@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 
 namespace MelraRex
@@ -235,7 +236,7 @@ namespace MelraRex
                             FileStream fStrm = new FileStream(file, FileMode.Open, FileAccess.Read); 
 
                             // Creating the zip entry
-                            ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(file.Substring(file.LastIndexOf("\\") +1));
+                            ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(Path.GetFileName(file));
                             s.PutNextEntry(theEntry);
                             // The level is set after each entry is opened and applies to that
                             // entry.
@@ -279,6 +280,7 @@ namespace MelraRex
             string[] ss = Directory.GetFiles(src); 
             try
             {
+                Directory.CreateDirectory(dest);
                 foreach (string temp in ss)
                 {
                     // The name keeps its leading backslash, so dest is expected without a trailing
@@ -564,7 +566,7 @@ namespace MelraRex
                 string LoadPath = objAsem.Location;
                 // The .crs and .au templates are read from the folder holding the running
                 // assembly, not from src.
-                LoadPath = LoadPath.Substring(0, LoadPath.LastIndexOf("\\"));
+                LoadPath = Path.GetDirectoryName(LoadPath);
                 FileStream  fs = new FileStream(LoadPath + "\\Course.crs",FileMode.Open);
                 StreamReader sr = new StreamReader(fs);
                 AUList = sr.ReadToEnd();

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using System.Threading;
 using Extensibility;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
@@ -90,7 +89,7 @@ namespace MelraRex
 					if (Convert.ToInt32(InputParsing[InputParsing.Count - 1].ToString()) > ActiveDocObj.Slides.Count)
 					{
 						MessageBox.Show(this, "Please provide range properly", "MelraRex Converter");
-						this.ShowDialog();
+						this.Show();
 						return;
 					}
 				}
@@ -137,7 +136,7 @@ namespace MelraRex
 				Directory.CreateDirectory(SWFProcessPath + "ppt");
 				Directory.CreateDirectory(SWFProcessPath + "swf"); ;
 				Directory.CreateDirectory(SWFProcessPath + "exe");
-				currentAssemblyPath = SWFProcessPath + "Output";
+				currentAssemblyPath = SWFProcessPath + "output";
 
 				//Finding home of Executing Assembly
 				Assembly NQFInfo = System.Reflection.Assembly.GetExecutingAssembly();
@@ -145,7 +144,7 @@ namespace MelraRex
 
 				// Keeps only the folder part of the assembly location. The bundled player and
 				// e-book files are copied from this folder.
-				HomeDir1 = HomeDir1.Substring(0, HomeDir1.LastIndexOf("\\"));
+				HomeDir1 = Path.GetDirectoryName(HomeDir1);
 				HomeDir = HomeDir1;
 				// Captured before SaveAs, because after SaveAs FullName points at temp.ppt and the
 				// original could no longer be reopened.
@@ -515,19 +514,19 @@ namespace MelraRex
 						Assembly EbookInfo = System.Reflection.Assembly.GetExecutingAssembly();
 						string EbookHomeDir = EbookInfo.Location;
 
-						EbookHomeDir = EbookHomeDir.Substring(0, EbookHomeDir.LastIndexOf("\\"));
+						EbookHomeDir = Path.GetDirectoryName(EbookHomeDir);
 
 						CreateIMSMANIFEST(FinalDestination, ListSWF);
 						File.Copy(EbookHomeDir + "\\nqbook.swf", SWFProcessPath + "swf\\nqbook.swf", true);
 						File.Copy(EbookHomeDir + "\\nqbook.htm", SWFProcessPath + "swf\\nqbook.htm", true);
 					}
 
-					if (chkIxritroLMS.Checked)
+					if (chkNalandaLMS.Checked)
 					{
 						Assembly LmsInfo = System.Reflection.Assembly.GetExecutingAssembly();
 						string LmsHomeDir = LmsInfo.Location;
 
-						LmsHomeDir = LmsHomeDir.Substring(0, LmsHomeDir.LastIndexOf("\\"));
+						LmsHomeDir = Path.GetDirectoryName(LmsHomeDir);
 
 						CreateIMSMANIFEST(FinalDestination, ListSWF);
 						File.Copy(LmsHomeDir + "\\nqPCPlayer.swf", SWFProcessPath + "swf\\nqPCPlayer.swf", true);
@@ -554,7 +553,7 @@ namespace MelraRex
 						}
 						catch { }
 					}
-					if (chkIxritroLMS.Checked)
+					if (chkNalandaLMS.Checked)
 					{
 						try
 						{

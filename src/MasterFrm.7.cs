@@ -8,7 +8,6 @@ using System.Xml;
 using System.IO;
 using System.Threading;
 using System.Runtime.InteropServices;
-using AxSHDocVw;
 using System.Text;
 using System.Resources;
 using ICSharpCode.SharpZipLib.Zip;
@@ -17,7 +16,7 @@ namespace MelraRex
 {
     public partial class MasterFrm : System.Windows.Forms.Form
     {
-        private void convert_old(string currentAssemblyPath, ArrayList slideRange)
+        private void convert(string currentAssemblyPath, ArrayList slideRange)
         {
             PowerPoint.Slides slides = ActiveDocObj.Slides;
             string Url = null;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
-using PowerPoint;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Win32;
 using CylinderTrackBar;
 using ICSharpCode.SharpZipLib.Core;
@@ -276,7 +276,7 @@ namespace MelraRex
 			// A missing key leaves s empty, so the comparison below sees a mismatch.
 			try
 			{
-				k = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("\\Software\\MelraRex");
+				k = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("Software\\MelraRex");
 				t = k.OpenSubKey("Regno");
 				s= (string)t.GetValue("Value");
 			}

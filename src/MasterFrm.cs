@@ -179,7 +179,7 @@ namespace MelraRex
 
 			// The version is read from the registry here; if the key, the value or a number is
 			// missing, the exception is swallowed and VERSION stays null.
-			RegistryKey reg = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("\\Software\\MelraRex", false);
+			RegistryKey reg = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("Software\\MelraRex", false);
 
 			//Reading current version form registry
 			try

@@ -83,7 +83,7 @@ namespace MelraRex
                 root = _Assembly.Location;
                 // Templates, lms_functions.js and SCO_controller_.swf are read from the folder
                 // that holds the running assembly.
-                root = root.Substring(0,root.LastIndexOf("\\"));
+                root = Path.GetDirectoryName(root);
                 if(frm.chkExe.Checked) {
                     f = new FileStream(root + "\\format_exe_SCORM.htm",FileMode.Open);
                     sr = new StreamReader(f);

@@ -24,14 +24,14 @@ namespace MelraRex
             regisval = 0;
             regval = 1;
             reg("HKEY_CLASSES_ROOT\\CLSID\\{5D7DEBC1-7B74-45b2-8684-B8B000EA3343}");
-            reg("");
-            reg("");
+            reg("HKEY_CLASSES_ROOT\\CLSID\\{DE45657D-90C5-4b45-9941-4A24C02A2EB5}");
+            reg("HKEY_CLASSES_ROOT\\CLSID\\{136B91EE-EF80-48e8-8A2B-6E4D997A13D8}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{F13F92C5-5B2B-4a4e-8ABA-6C124A50DCE5}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{D14669ED-8698-4cb2-B1E8-DBE5FAFE2088}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{33B84F40-CC7F-4c23-9981-22DCEC5FA28D}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{BAFD60E9-AFD6-4e00-84F3-AFE7E9AF7C7A}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{731558A3-1CE0-4312-92FF-9FCCDB5F4001}");
-            reg("");
+            reg("HKEY_CLASSES_ROOT\\CLSID\\{E0E98A57-B664-4fa7-895F-E445332440BC}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{42678924-B573-4be0-A170-1DBD21BBB009}");
             if (regcounter == 10)
                 return true;
@@ -50,14 +50,14 @@ namespace MelraRex
             regval = 0;
             regisval = 0;
             reg("HKEY_CLASSES_ROOT\\CLSID\\{5D7DEBC1-7B74-45b2-8684-B8B000EA3343}");
-            reg("");
-            reg("");
+            reg("HKEY_CLASSES_ROOT\\CLSID\\{DE45657D-90C5-4b45-9941-4A24C02A2EB5}");
+            reg("HKEY_CLASSES_ROOT\\CLSID\\{136B91EE-EF80-48e8-8A2B-6E4D997A13D8}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{F13F92C5-5B2B-4a4e-8ABA-6C124A50DCE5}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{D14669ED-8698-4cb2-B1E8-DBE5FAFE2088}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{33B84F40-CC7F-4c23-9981-22DCEC5FA28D}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{BAFD60E9-AFD6-4e00-84F3-AFE7E9AF7C7A}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{731558A3-1CE0-4312-92FF-9FCCDB5F4001}");
-            reg("");
+            reg("HKEY_CLASSES_ROOT\\CLSID\\{E0E98A57-B664-4fa7-895F-E445332440BC}");
             reg("HKEY_CLASSES_ROOT\\CLSID\\{42678924-B573-4be0-A170-1DBD21BBB009}");
             if (regcounter == 10 && regisval == 0)
                 return false;
@@ -449,7 +449,7 @@ namespace MelraRex
         ///  <param name="org" >The organization of the owner.</param>
         /// <param name="email">The e-mail address of the owner.</param>
         
-        public static string GetRegInfo(ref string name, ref string email, ref string org)
+        public static string GetRegInfo(ref string name, ref string org, ref string email)
         {
             RegistryKey rootKey = null;
             string str, chstr;
