@@ -77,7 +77,6 @@ namespace MelraRex
                     {
                         PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
                         titleMasterCount = titleMasterCount - 1; //titleMasterCount -1 if slide master used
-                        bothMastersCount = bothMastersCount + 1; //number of master (slide + title)
                         break;
                     }
 

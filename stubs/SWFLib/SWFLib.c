@@ -38,7 +38,7 @@ typedef struct { int Width, Height; } MovieInfo; /* points = pixels */
 
 typedef struct { int items, texts, images, links, sounds, blanks; } Slide;
 
-static int movie_w = 720, movie_h = 540, target_size, pic_quality;
+static int movie_w, movie_h, target_size, pic_quality; /* set by InitSWF */
 static Slide *slides;      /* slides[0..nslides] : nslides finished + current */
 static int nslides;        /* StopFrame calls in this movie */
 static int cap;

@@ -67,6 +67,22 @@ namespace MelraRex.Tests
         }
 
         [Fact]
+        public void MovieStartsAtTheFirstSlideWhateverItsMaster()
+        {
+            using (new TrialState())
+            using (Host host = new Host(openSample: false))
+            {
+                string sample = host.PathOf("Sample.ppt");
+                File.WriteAllText(sample, File.ReadAllText(sample).Replace("<slide master=\"TitleMaster\">", "<slide master=\"SlideMaster\">"));
+                host.App.Presentations.Open(sample, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue);
+                Convert(host, f => { });
+
+                Assert.Equal(new[] { 720 * 20, 540 * 20, 4 }, Movie(host.PathOf("Sample.swf")));
+                Assert.Single(host.Log, l => l.StartsWith("SWFLib: InitSWF size=720x540"));
+            }
+        }
+
+        [Fact]
         public void PageRangeConvertsOnlyItsSlides()
         {
             using (new TrialState())
