@@ -183,16 +183,21 @@ namespace MelraRex.Tests
         }
 
         [Fact]
-        public void EbookGetsManifestAndPlayerBesideTheMoviesAndOpens()
+        public void EbookAndLmsCourseGetManifestAndPlayersBesideTheMoviesAndOpen()
         {
             using (new TrialState())
             using (Host host = new Host())
             {
-                Convert(host, f => f.Find<CheckBox>("chkEbook").Checked = true);
+                Convert(host, f =>
+                {
+                    f.Find<CheckBox>("chkEbook").Checked = true;
+                    f.Find<CheckBox>("chkNalandaLMS").Checked = true;
+                });
 
-                foreach (string file in new[] { "imsmanifest.xml", "nqbook.swf", "nqbook.htm", "Slide003_Shapes.swf" })
+                foreach (string file in new[] { "imsmanifest.xml", "nqbook.swf", "nqbook.htm", "nqPCPlayer.swf", "NQF_Player.htm", "Slide003_Shapes.swf" })
                     Assert.True(File.Exists(host.PathOf("Sample_SWF", file)), file);
                 Assert.True(host.Logged("iexplore: " + host.PathOf("Sample_SWF", "nqbook.htm")), string.Join("\n", host.Log));
+                Assert.True(host.Logged("iexplore: " + host.PathOf("Sample_SWF", "NQF_Player.htm")));
             }
         }
 
