@@ -330,6 +330,14 @@ namespace MelraRex
 
 			this.pcbBrowseForSwf.Hide();
 
+			ShowLicenseStatus();
+		}
+
+		/// <summary>
+		/// Shows the licensee, or the trial days left; an expired trial disables converting.
+		/// </summary>
+		private void ShowLicenseStatus()
+		{
 			//Set License Information
 			if(Trial.isregister())
 			{
@@ -352,7 +360,7 @@ namespace MelraRex
 			}else{
 				// Zero days on an unregistered copy means the trial has expired. Converting is
 				// disabled, but the dialog still opens.
-				days = Trial.istrial();
+				int days = Trial.istrial();
 				if( days == 0 )
 				{	
 					this.lnkLicenseStatus.Text=this.lnkLicenseStatus.Text="Your trial period has expired.";

@@ -210,32 +210,13 @@ namespace MelraRex
 		}
 
 		/// <summary>
-		/// After the registration dialog the licence labels show the state, as the About box's
-		/// Register button leaves them.
+		/// After the registration dialog the licence labels show the state.
 		/// </summary>
 		private void btnRegistration_Click(object sender, System.EventArgs e)
 		{
 			NewRegistration registration = new NewRegistration(this, VERSION);
-			if (registration.ShowDialog(this) != DialogResult.OK)
-				return;
-			if (Trial.isregister())
-			{
-				string name = "";
-				string organisation = "";
-				string email = "";
-				Trial.GetRegInfo(ref name, ref organisation, ref email);
-				this.lnkLicenseStatus.Text = "This copy of ixritro quickflash is licensed to:";
-				this.lnkLicenseInfo.Text = (email == null || email == "") ? name : name + ", " + email;
-				this.lnkPurchase.Hide();
-			}
-			else if (Trial.istrial() == 0)
-			{
-				this.lnkLicenseStatus.Text = "Your trial period has expired.";
-			}
-			else
-			{
-				this.lnkLicenseStatus.Text = "Trial version for " + Trial.istrial() + " days";
-			}
+			if (registration.ShowDialog(this) == DialogResult.OK)
+				ShowLicenseStatus();
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
