@@ -143,10 +143,10 @@ namespace MelraRex
 			this.UnGroupImg(pptShape);
 
 			char[] delimiter = {';'};
-			// Each name is followed by ';', so Split yields one trailing empty entry. The
+			// Each name is followed by ';'; the empty entry after the last one is dropped. The
 			// preallocated array is replaced by Split's result on the next line.
 			string[] sArray=new string[strGroup.Split(delimiter).Length+1];
-			sArray =strGroup.Split(delimiter);
+			sArray =strGroup.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 			try
 			{
@@ -268,9 +268,9 @@ namespace MelraRex
 				}
 			}
 
-			// Split replaces this array. The trailing ';' leaves an empty final entry.
+			// Split replaces this array. The empty entry after the trailing ';' is dropped.
 			string[] xx = new string[jj+1];
-			xx =sArray.Split(delimiter);
+			xx =sArray.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 			
 
@@ -308,7 +308,7 @@ namespace MelraRex
 			}
 
 			string[] xx = new string[jj+1];
-			xx =sArray.Split(delimiter);
+			xx =sArray.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 			
 
@@ -361,14 +361,15 @@ namespace MelraRex
 				int pIndex = 0;
 				for(Index=0; Index<Line.Length; Index++)
 				{
+					sIndex = 0;
 					if(Line[Index] != null)
 					{
 						if(Line[Index].Length > 120)
 						{
-							// Example: with sIndex 0, a 150-character line gives characters 0 to
-							// 119 as the first piece.
+							// Example: a 150-character line gives characters 0 to 119 as the first
+							// piece and 120 to 149 as the second.
 							Paragraph[pIndex++]=(new string(Line[Index].Substring(sIndex,120-sIndex).ToCharArray()));
-							sIndex = 121;
+							sIndex = 120;
 						}
 						Paragraph[pIndex++]=(new string(Line[Index].Substring(sIndex).ToCharArray()));
 					}
@@ -396,7 +397,8 @@ namespace MelraRex
 				int pIndex = 0;
 				for(Index=0; Index<Line.Length; Index++)
 				{
-					if(Line[Index] != "\t")
+					sIndex = 0;
+					if(Line[Index] != null && Line[Index] != "\t")
 					{
 						if(Line[Index].IndexOf("\t") >0)
 						{
@@ -415,21 +417,23 @@ namespace MelraRex
 
 		/// <summary>
 		/// Splits text at paragraph and line breaks (\r, \n, \v) and wherever the font changes
-		/// between adjacent characters. The array is sized to the run count plus 10.
+		/// between adjacent characters. The array is sized to the run count plus the text's
+		/// length plus 10, more than the pieces there can be.
 		/// </summary>
 		public string[] SplitTextfromRange(PowerPoint.TextRange Line)
 		{
 
 			int sIndex=0;
 			int LenOfArray=Line.Runs(-1,-1).Count;
-			string[] Paragraph = new String[LenOfArray+10];
+			string[] Paragraph = new String[LenOfArray+Line.Text.Length+10];
 
 			try
 			{
 				int Index;
 				int pIndex = 0;
 				// Starts at 1 because each character is compared with the one before it.
-				// Text.Length counts 0-based string positions, while Characters(...) is 1-based.
+				// Text[Index] is 0-based, while Characters(...) is 1-based, so the character
+				// before it is Characters(Index,1) and the character itself Characters(Index+1,1).
 				for(Index=1; Index<Line.Text.Length; Index++)
 				{
 				
@@ -448,8 +452,8 @@ namespace MelraRex
 					{
 					
 						PowerPoint.Font A,B;
-						A = Line.Characters(Index-1,1).Font;
-						B = Line.Characters(Index,1).Font;
+						A = Line.Characters(Index,1).Font;
+						B = Line.Characters(Index+1,1).Font;
 						// A change in name, color, size, bold, italic, underline or superscript
 						// ends the current piece.
 						if(A.Name != B.Name || 
@@ -464,8 +468,8 @@ namespace MelraRex
 							(A.Superscript == Microsoft.Office.Core.MsoTriState.msoFalse && B.Superscript == Microsoft.Office.Core.MsoTriState.msoTrue)
 							)
 						{
-							Paragraph[pIndex++]=(new string(Line.Text.Substring(sIndex,Index-sIndex-1).ToCharArray()));
-							sIndex = Index-1;
+							Paragraph[pIndex++]=(new string(Line.Text.Substring(sIndex,Index-sIndex).ToCharArray()));
+							sIndex = Index;
 						}
 
 					}

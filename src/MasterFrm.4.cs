@@ -649,6 +649,7 @@ namespace MelraRex
 					Bitmap bitmap = new Bitmap(srcImage,BMPXs,BMPYs);
 					bitmap.Save(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()  +".png" , System.Drawing.Imaging.ImageFormat.Png);
 					bitmap.Dispose();
+					srcImage.Dispose();
 
 					if( !IsGrouped(pptShape) )
 					{
@@ -678,10 +679,10 @@ namespace MelraRex
 		
 					try
 					{
-						if (pptAddedObject.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action ==
+						if (pptShape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action ==
 							PowerPoint.PpActionType.ppActionHyperlink)
 						{
-							PowerPoint.Hyperlink pptHL = pptAddedObject.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+							PowerPoint.Hyperlink pptHL = pptShape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
 							string sURL = pptHL.Address;
 							xmlWriter.WriteElementString("ShpUrl", sURL);
 						}
@@ -707,6 +708,7 @@ namespace MelraRex
 		
 				int BMPYs = srcImage.Height;
 				int BMPXs = srcImage.Width;
+				srcImage.Dispose();
 
 				Bitmap _Bitmap = new Bitmap(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-"+sl.ToString()+".wmf");
 				_Bitmap.Save(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".wmf", System.Drawing.Imaging.ImageFormat.Wmf);						
@@ -726,10 +728,10 @@ namespace MelraRex
 
 				try
 				{
-					if (pptAddedObject.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action ==
+					if (pptShape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action ==
 						PowerPoint.PpActionType.ppActionHyperlink)
 					{
-						PowerPoint.Hyperlink pptHL = pptAddedObject.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+						PowerPoint.Hyperlink pptHL = pptShape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
 						string sURL = pptHL.Address;
 						xmlWriter.WriteElementString("ShpUrl", sURL);
 					}

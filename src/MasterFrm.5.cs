@@ -128,14 +128,12 @@ namespace MelraRex
                 for(int para=1;para<=tCoutn;para++)
                 {
                     PowerPoint.ParagraphFormat tParaFormat=pptShape.TextFrame.TextRange.Paragraphs(para,-1).ParagraphFormat ;
-                    tParaFormat=pptShape.TextFrame.TextRange.ParagraphFormat;
                     string p =pptShape.TextFrame.TextRange.Paragraphs(para,-1).Text ;
                     p=p.Trim();
                     if(p!="")
                     {
-                        // The size is read from the following paragraph. On the last paragraph
-                        // this reads past the end of the text.
-                        tFontSize =(int)pptShape.TextFrame.TextRange.Paragraphs(para+1,-1).Font.Size;
+                        // The size is read from the paragraph itself.
+                        tFontSize =(int)pptShape.TextFrame.TextRange.Paragraphs(para,-1).Font.Size;
                         
                         if(tParaFormat.Bullet.Visible!=MsoTriState.msoFalse)
                         {
@@ -301,7 +299,7 @@ namespace MelraRex
         protected bool CreateIMSMANIFEST(string TargetPath,string SWFList)
         {
             string CourseName,strOrg;
-            System.Xml.XmlTextWriter w;
+            System.Xml.XmlTextWriter w = null;
             try
             {
 				// The organization and catalogue title is the text of the list before its first
@@ -464,10 +462,9 @@ namespace MelraRex
                         w.WriteAttributeString("isvisible","true");
                         if(NQBook || NalandaLMS)
                         {
-                            // For these targets, a title of exactly 8 characters is kept whole.
-                            // Otherwise the first 9 characters are cut off, so a title of 1 to 7
-                            // or exactly 9 characters throws here and the method returns false.
-                            if(Title.Length==8)
+                            // For these targets, a title of up to 9 characters is kept whole.
+                            // Otherwise the first 9 characters ("Slide001_") are cut off.
+                            if(Title.Length<=9)
                                 w.WriteElementString("title",Title);
                             else
                                 w.WriteElementString("title",Title.Substring(9));
@@ -539,6 +536,8 @@ namespace MelraRex
             }
             catch(Exception)
             {
+                if (w != null)
+                    w.Close();
                 return false;
             }
             return true;
@@ -567,7 +566,7 @@ namespace MelraRex
                 // The .crs and .au templates are read from the folder holding the running
                 // assembly, not from src.
                 LoadPath = Path.GetDirectoryName(LoadPath);
-                FileStream  fs = new FileStream(LoadPath + "\\Course.crs",FileMode.Open);
+                FileStream  fs = new FileStream(LoadPath + "\\Course.crs",FileMode.Open,FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 AUList = sr.ReadToEnd();
                 // Title is filled with the course ID as well, and the SWF count placeholder gets
@@ -581,10 +580,9 @@ namespace MelraRex
                 sw.Close();
                 sr.Close();
                 fs.Close();
-                // File.Copy is called without overwrite, so an existing Course.crs in dest makes
-                // it throw and the method returns false. The same applies to the .cst, .au and
-                // .des copies.
-                File.Copy(SWFProcessPath + "swf\\Course.crs",dest + "\\Course.crs");
+                // An existing Course.crs in dest is overwritten. The same applies to the .cst, .au
+                // and .des copies.
+                File.Copy(SWFProcessPath + "swf\\Course.crs",dest + "\\Course.crs",true);
                 AUList =null;
                 AUList = "\"Block\"";
                 // This builds the course structure table. The first row is "Block" followed by one
@@ -619,9 +617,9 @@ namespace MelraRex
                 sw =new StreamWriter(SWFProcessPath + "swf\\Course.cst");
                 sw.Write(AUList);
                 sw.Close();
-                File.Copy(SWFProcessPath + "swf\\Course.cst",dest + "\\Course.cst");
+                File.Copy(SWFProcessPath + "swf\\Course.cst",dest + "\\Course.cst",true);
                 AUList =null;
-                fs=new FileStream(LoadPath + "\\Course.au",FileMode.Open);
+                fs=new FileStream(LoadPath + "\\Course.au",FileMode.Open,FileAccess.Read);
                 sr=new StreamReader(fs);
                 AUList= sr.ReadToEnd();				
                 
@@ -661,7 +659,7 @@ namespace MelraRex
                 sw.Close();
                 sr.Close();
                 fs.Close();
-                File.Copy(SWFProcessPath + "swf\\Course.au",dest + "\\Course.au");
+                File.Copy(SWFProcessPath + "swf\\Course.au",dest + "\\Course.au",true);
                 AUList =null;
                 // The header row of the descriptor file; each unit uses its file name as the
                 // title.
@@ -693,7 +691,7 @@ namespace MelraRex
                 sw.Close();
                 sr.Close();
                 fs.Close();
-                File.Copy(SWFProcessPath + "swf\\Course.des",dest + "\\Course.des");
+                File.Copy(SWFProcessPath + "swf\\Course.des",dest + "\\Course.des",true);
             }
             catch
             {

@@ -20,6 +20,7 @@ namespace MelraRex
 			{
 				CurrentSlideNo = 0;
 				CurrentSlideTitle = null;
+				OrgFileName = null;
 				if (FinalDestinationExe == "" && chkExe.Checked)
 				{
 					System.Windows.Forms.MessageBox.Show("Please select a location to create the .EXE file", "MelraRex", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -125,7 +126,7 @@ namespace MelraRex
 
 				while (Directory.Exists(SWFDestinationPath + "\\" + TempFolder) == true)
 				{
-					TempFolder = System.DateTime.Now.ToString("YEARMMDYHHMNSS");
+					TempFolder = System.DateTime.Now.ToString("yyyyMMddhhmmss");
 				}
 				//create Temporery and main folder
 				SWFProcessPath = SWFDestinationPath + "\\" + TempFolder + "\\";
@@ -149,9 +150,9 @@ namespace MelraRex
 				// Captured before SaveAs, because after SaveAs FullName points at temp.ppt and the
 				// original could no longer be reopened.
 				OrgFileName = ActiveDocObj.FullName;
-				// Drops the last four characters as the extension. For example, "Deck.ppt" gives
-				// "Deck", which names the output folders and zip files.
-				pptFileName = ActiveDocObj.Name.Substring(0, ActiveDocObj.Name.Length - 4);
+				// Drops the extension. For example, "Deck.ppt" gives "Deck", which names the output
+				// folders and zip files.
+				pptFileName = Path.GetFileNameWithoutExtension(ActiveDocObj.Name);
 
 				//To place temp.ppt in seperate folder 
 				ActiveDocObj.SaveAs(SWFProcessPath + "ppt\\temp.ppt", PowerPoint.PpSaveAsFileType.ppSaveAsPresentation, Microsoft.Office.Core.MsoTriState.msoFalse);
@@ -302,8 +303,8 @@ namespace MelraRex
 									}
 									else
 									{
-										TRngs.Font.Color.RGB = TRngs.Font.Color.RGB + I;
-										I--;
+										TRngs.Font.Color.RGB = TRngs.Font.Color.RGB - I;
+										I++;
 									}
 								}
 							}
@@ -663,8 +664,10 @@ namespace MelraRex
 				MessageBox.Show("There are some Unknown object(s) in this Presentation\nWhich could not be read properly. Conversion will not\nContinue or may have some problem.\nClick OK to terminate the conversion.", " NQ F L A S H ", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 
 				// On failure, the copy is closed and the original is reopened so the user is not
-				// left editing temp.ppt.
-				if (PowerPointAppObj != null)
+				// left editing temp.ppt; before the copy is made the user's own file stays open.
+				if (p != null)
+					p.Dispose();
+				if (PowerPointAppObj != null && OrgFileName != null && ActiveDocObj.FullName != OrgFileName)
 				{
 					ActiveDocObj.Close();
 					if (PowerPointAppObj.Version != "9.0") //2002 onwards
@@ -674,7 +677,7 @@ namespace MelraRex
 					}
 					else
 					{
-						PowerPointAppObj.Presentations.Open(OrgFileName, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+						PowerPointAppObj.Presentations.OpenOld(OrgFileName, MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
 					}
 					ActiveDocObj = PowerPointAppObj.ActivePresentation;
 					PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;

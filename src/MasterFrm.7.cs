@@ -30,6 +30,7 @@ namespace MelraRex
 
             Refresh();
 
+            Progress prg = null;
             try
             {
 
@@ -45,7 +46,6 @@ namespace MelraRex
 
                 // Make the progrss bar shown ONLY once ...
                 bool bdisplayProgressOnce = true;
-                Progress prg = null;
                 if (!chkIndividualSWF.Checked)
                 {
                     if (bdisplayProgressOnce == true)
@@ -173,6 +173,7 @@ namespace MelraRex
                             }
                             PowerPointAppObj.ActiveWindow.View.GotoSlide(slide.SlideIndex);
                             myCounterVal = myCounterVal + 1;
+                            bdisplayProgressOnce = true;
 
                             switch (slide.Master.Name)
                             {
@@ -994,7 +995,7 @@ namespace MelraRex
                                                     File.Copy(HomeDir + "\\output" + destUrl.Substring(destUrl.LastIndexOf("\\")), destUrl, true);
                                                     xmlSW_shape.WriteElementString("MediaFilePath", destUrl);
                                                 }
-                                                Directory.Delete(strTempFolderName);
+                                                Directory.Delete(strTempFolderName, true);
                                             }
                                             catch (Exception)
                                             {
@@ -1040,6 +1041,8 @@ namespace MelraRex
                                                 }
                                                 break;
                                         }
+                                        if (img != null)
+                                            img.Dispose();
 
                                         try
                                         {
@@ -1068,9 +1071,9 @@ namespace MelraRex
                                                 if (pQuality == picQuality.High)
                                                 {
                                                     Bitmap img1 = new Bitmap(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf");
-                                                    img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf", System.Drawing.Imaging.ImageFormat.Emf);
+                                                    img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "_" + slideCount + ".emf", System.Drawing.Imaging.ImageFormat.Emf);
                                                     img1.Dispose();
-                                                    img = Image.FromFile(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf", true);
+                                                    img = Image.FromFile(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "_" + slideCount + ".emf", true);
                                                     img1 = new System.Drawing.Bitmap(img, img.Width * 2, img.Height * 2);
                                                     img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-A" + slideCount + ".png", System.Drawing.Imaging.ImageFormat.Png);
                                                     img1.Dispose();
@@ -1101,9 +1104,9 @@ namespace MelraRex
                                                 if (pQuality == picQuality.High)
                                                 {
                                                     Bitmap img1 = new Bitmap(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf");
-                                                    img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf", System.Drawing.Imaging.ImageFormat.Emf);
+                                                    img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "_" + slideCount + ".emf", System.Drawing.Imaging.ImageFormat.Emf);
                                                     img1.Dispose();
-                                                    img = Image.FromFile(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf", true);
+                                                    img = Image.FromFile(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "_" + slideCount + ".emf", true);
                                                     img1 = new System.Drawing.Bitmap(img, img.Width * 2, img.Height * 2);
                                                     img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-A" + slideCount + ".png", System.Drawing.Imaging.ImageFormat.Png);
                                                     img1.Dispose();
@@ -1111,6 +1114,8 @@ namespace MelraRex
                                             }
                                         }
                                         catch { }
+                                        if (img != null)
+                                            img.Dispose();
 
                                         xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
                                         xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
@@ -1207,6 +1212,7 @@ namespace MelraRex
                                                             img1 = new System.Drawing.Bitmap(image, width, height);
                                                             img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-A" + slideCount + ".png", System.Drawing.Imaging.ImageFormat.Png);
                                                             img1.Dispose();
+                                                            image.Dispose();
                                                         }
                                                         if (pQuality == picQuality.Medium)
                                                         {
@@ -1283,6 +1289,7 @@ namespace MelraRex
                                                         img1 = new System.Drawing.Bitmap(image, width, height);
                                                         img1.Save(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-A" + slideCount + ".png", System.Drawing.Imaging.ImageFormat.Png);
                                                         img1.Dispose();
+                                                        image.Dispose();
                                                         File.Delete(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".wmf");
 
 
@@ -1541,16 +1548,21 @@ namespace MelraRex
             }
             catch (Exception)
             {
-                try
-                {
-                    Thread.CurrentThread.Abort();
-                }
-                catch { }
+                if (prg != null)
+                    prg.Dispose();
                 if (xmlSW_shape != null)
                 {
                     xmlSW_shape.Close();
                 }
                 PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
+                // The abort ends the run in the Convert button's handler, which shows the failure
+                // and closes the copy through ActiveDocObj; so it comes after the writer and the
+                // view are reset and before ActiveDocObj is released.
+                try
+                {
+                    Thread.CurrentThread.Abort();
+                }
+                catch { }
                 ActiveDocObj = null;
                 IsConverting = false;
             }

@@ -252,6 +252,7 @@ namespace MelraRex
 		{
 			SplashScreen frm = new SplashScreen();
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 
 #region Form Load function
@@ -486,8 +487,8 @@ namespace MelraRex
 							//Considering Each Line Of Sentence
 							int blankcount = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Sentences(sentenceID,-1).Lines(-1,-1).Count;
 							// A sentence with no lines raises the loop bound by one, so the next
-							// sentence index is still visited.
-							if(blankcount ==0)//To Blank Lines Without enter characters
+							// sentence index is still visited, up to one index a character.
+							if(blankcount ==0 && sentenceCount < pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Length)//To Blank Lines Without enter characters
 							{
 								sentenceCount++;
 							}
@@ -541,7 +542,7 @@ namespace MelraRex
 														if (hyp.Type == Microsoft.Office.Core.MsoHyperlinkType.msoHyperlinkRange)
 														{
 															string strText1 = hyp.TextToDisplay.ToString();
-															int index = pptShape.TextFrame.TextRange.Text.IndexOf(strText1);
+															int index = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Text.IndexOf(strText1);
 															PowerPoint.TextRange pptTextRange1 = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Characters(index+1,strText1.Length);
 															if(pptTextRange1!=null)
 															{
@@ -712,8 +713,9 @@ namespace MelraRex
 												}
 												// A size of zero or less marks mixed sizes, so the
 												// first run's size is copied onto the range. If that
-												// fails, the whole shape ends here and returns the
-												// current isText.
+												// fails, the whole shape ends here: the open TextBox
+												// and Paragraph are closed and the current isText is
+												// returned.
 												if(pptTextRange.Font.Size<=0)
 												{
 													try
@@ -724,6 +726,9 @@ namespace MelraRex
 													}
 													catch
 													{
+														xmlWriter.WriteEndElement();
+														if(newpara)
+															xmlWriter.WriteEndElement();
 														return isText;
 													}
 												}
@@ -764,12 +769,11 @@ namespace MelraRex
 												xmlWriter.WriteElementString("Size",Convert.ToString(pptTextRange.Font.Size)); 
 												xmlWriter.WriteElementString("Rotation",Convert.ToString(Degree)); 
 												xmlWriter.WriteElementString("Line",text); 
-												}
 												// The end marker and close are written for every
-												// non-empty piece, including one whose range turned
-												// out empty.
+												// piece whose TextBox was started.
 												xmlWriter.WriteElementString("End_Of_TextBox_Lines","1");
 												xmlWriter.WriteEndElement();
+												}
 											}
 										}
 									}
@@ -806,6 +810,7 @@ namespace MelraRex
 			System.Drawing.Graphics gObj = this.CreateGraphics();
 			//Getting FontFamily For Each Font
 			System.Drawing.FontFamily[] fontfamily = System.Drawing.FontFamily.GetFamilies(gObj);
+			gObj.Dispose();
 			foreach (FontFamily font  in fontfamily)
 			{
 				if (fontname == font.GetName(0))

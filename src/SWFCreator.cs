@@ -73,9 +73,9 @@ namespace MelraRex
         private bool CreateHTML(string SWFfilename,string chapter,string targetpath)
         {//SCORM
             string root , tmpstr, outstr;
-            FileStream f;
+            FileStream f = null;
             StreamReader sr;
-            StreamWriter sw;
+            StreamWriter sw = null;
 
             string sw_file = chapter;
             try{
@@ -85,7 +85,7 @@ namespace MelraRex
                 // that holds the running assembly.
                 root = Path.GetDirectoryName(root);
                 if(frm.chkExe.Checked) {
-                    f = new FileStream(root + "\\format_exe_SCORM.htm",FileMode.Open);
+                    f = new FileStream(root + "\\format_exe_SCORM.htm",FileMode.Open,FileAccess.Read);
                     sr = new StreamReader(f);
                     tmpstr = sr.ReadToEnd();
                     if(SWFfilename.LastIndexOf("\\") != -1) {
@@ -114,13 +114,13 @@ namespace MelraRex
                 if(frm.chkSwf.Checked || frm.chkFlashnHTM.Checked) {
                     if(frm.chkSCORMCompliant.Checked) {
                         if(frm.IndividualSWF) {
-                            f = new FileStream(root + "\\format_SCORM.htm",FileMode.Open);
+                            f = new FileStream(root + "\\format_SCORM.htm",FileMode.Open,FileAccess.Read);
 
                         } else {
-                            f = new FileStream(root + "\\format_SCORM_all.htm",FileMode.Open);
+                            f = new FileStream(root + "\\format_SCORM_all.htm",FileMode.Open,FileAccess.Read);
                         }
                     } else {
-                        f = new FileStream(root + "\\format_no_scorm.htm",FileMode.Open);
+                        f = new FileStream(root + "\\format_no_scorm.htm",FileMode.Open,FileAccess.Read);
                     }
                     sr = new StreamReader(f);
                     tmpstr = sr.ReadToEnd();
@@ -161,6 +161,9 @@ namespace MelraRex
                 }
             } catch(System.Exception ex){
                 return false;
+            } finally {
+                if (sw != null) sw.Close();
+                if (f != null) f.Close();
             }
             return true;
         }
@@ -492,7 +495,8 @@ namespace MelraRex
             }
             catch(Exception ex)
             {
-                return true;
+                MessageBox.Show("Error Inserting Image into flash file. Cause: " + ex.Message);
+                return false;
             }
 
         }

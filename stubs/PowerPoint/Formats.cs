@@ -18,7 +18,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.set = set;
         }
 
-        public int RGB { get => get(); set => set(value); }
+        /// <summary>Like PowerPoint, refuses a value outside 0 to 0xFFFFFF.</summary>
+        public int RGB
+        {
+            get => get();
+            set => set(value >= 0 && value <= 0xFFFFFF ? value : throw new ArgumentException("The value is out of range."));
+        }
     }
 
     public class FillFormat

@@ -93,8 +93,8 @@ static void add_texts(const TextInfo *t, int n)
     add(" texts=%d", n);
     for (int i = 0; t && i < n; i++) {
         fputs(" [", ls); add_str(t[i].Text);
-        add(" %s %d at %d,%d %dx%d]", t[i].FontName ? t[i].FontName : "?", t[i].Size,
-            t[i].X, t[i].Y, t[i].Width, t[i].Height);
+        add(" %s %d #%06X u%d at %d,%d %dx%d]", t[i].FontName ? t[i].FontName : "?", t[i].Size,
+            t[i].Color, t[i].Underline, t[i].X, t[i].Y, t[i].Width, t[i].Height);
     }
 }
 

@@ -46,18 +46,31 @@ namespace MelraRex.Tests
             return host.Log.Where(l => l.StartsWith("SWFLib: InsertShape")).ToArray();
         }
 
+        /// <summary>A host with the sample, one slide (the stand-in's XML) added, saved as the given file and opened.</summary>
+        private static Host WithSlide(string slide, string file = "Sample.ppt")
+        {
+            Host host = new Host(openSample: false);
+            File.WriteAllText(host.PathOf(file), File.ReadAllText(host.PathOf("Sample.ppt")).Replace("</presentation>", slide + "</presentation>"));
+            host.App.Presentations.Open(host.PathOf(file), Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue);
+            return host;
+        }
+
         [Fact]
         public void WholePresentationToSwfWithHtmlPage()
         {
             using (new TrialState())
             using (Host host = new Host())
             {
-                Dialogs dialogs = Convert(host, f => f.chkFlashnHTM.Checked = true);
+                Dialogs dialogs;
+                // Another reader holding the page template open still lets it be read.
+                using (new FileStream(Path.Combine(Path.GetDirectoryName(typeof(MasterFrm).Assembly.Location), "format_no_scorm.htm"), FileMode.Open, FileAccess.Read, FileShare.Read))
+                    dialogs = Convert(host, f => f.chkFlashnHTM.Checked = true);
 
                 Assert.Equal(new[] { 720 * 20, 540 * 20, 4 }, Movie(host.PathOf("Sample.swf")));
                 Assert.Contains("Sample.swf", File.ReadAllText(host.PathOf("Sample.htm")));
                 Assert.Contains(Texts(host), l => l.Contains("\"Agenda\""));
-                Assert.Contains(Texts(host), l => l.Contains("\"our web site.\""));
+                // The linked words of the second paragraph are their own piece, in Accent2 and underlined.
+                Assert.Contains(Texts(host), l => l.Contains("[\"our web site\" Arial 24 #CC6633 u1") && l.Contains("[\".\" Arial 24 #000000 u0"));
                 Assert.Contains(host.Log, l => l.StartsWith("SWFLib: InsertSound") && l.Contains("chime.mp3"));
                 Assert.Contains(host.Log, l => l.StartsWith("SWFLib: InsertHyperLink") && l.Contains("http://example.com/site"));
                 Assert.Empty(Directory.GetDirectories(host.Folder));
@@ -79,6 +92,64 @@ namespace MelraRex.Tests
 
                 Assert.Equal(new[] { 720 * 20, 540 * 20, 4 }, Movie(host.PathOf("Sample.swf")));
                 Assert.Single(host.Log, l => l.StartsWith("SWFLib: InitSWF size=720x540"));
+            }
+        }
+
+        [Fact]
+        public void LongLinesTabsAndFormatChangesSplitIntoWholePieces()
+        {
+            string digits = string.Concat(Enumerable.Repeat("0123456789", 13));
+            using (new TrialState())
+            using (Host host = WithSlide("<slide master=\"SlideMaster\"><shape type=\"TextBox\" name=\"Text Box 1\" left=\"0\" top=\"100\" width=\"720\" height=\"100\">" +
+                "<text wordWrap=\"false\" font=\"Arial\" size=\"4\" color=\"#000000\"><p><r>" + digits + "&#9;Tail</r></p>" +
+                "<p><r>Name:&#9;Alpha </r><r bold=\"true\">Beta</r></p></text></shape></slide>"))
+            {
+                Convert(host, f => { });
+
+                string slide = Texts(host).Single(l => l.Contains("Tail"));
+                foreach (string piece in new[] { digits.Substring(0, 120), "0123456789", "Tail", "Name:", "Beta" })
+                    Assert.Contains("[\"" + piece + "\" Arial 4 ", slide);
+            }
+        }
+
+        [Fact]
+        public void TurnedWhiteTextConverts()
+        {
+            using (new TrialState())
+            using (Host host = WithSlide("<slide master=\"SlideMaster\"><shape type=\"TextBox\" name=\"Text Box 1\" left=\"100\" top=\"200\" width=\"300\" height=\"80\" rotation=\"30\">" +
+                "<text font=\"Arial\" size=\"18\" color=\"#FFFFFF\"><p><r>White text that is turned</r></p></text></shape></slide>"))
+            {
+                Dialogs dialogs = Convert(host, f => { });
+
+                Assert.False(dialogs.Saw("Unknown object"), string.Join("\n", dialogs.Seen));
+                Assert.Equal(5, Movie(host.PathOf("Sample.swf"))[2]);
+            }
+        }
+
+        [Fact]
+        public void ANewFormatFileIsNamedWithoutItsExtension()
+        {
+            using (new TrialState())
+            using (Host host = WithSlide("", "Deck.pptx"))
+            {
+                Convert(host, f => { });
+
+                Assert.Equal(4, Movie(host.PathOf("Deck.swf"))[2]);
+                Assert.Equal("Deck.pptx", host.App.ActivePresentation.Name);
+            }
+        }
+
+        [Fact]
+        public void AFolderThatCannotBeMadeLeavesTheUsersPresentationOpen()
+        {
+            using (new TrialState())
+            using (Host host = new Host())
+            {
+                File.WriteAllText(host.PathOf("taken"), "");
+                Dialogs dialogs = Convert(host, f => f.txtSwfTargetPath.Text = host.PathOf("taken", "out"));
+
+                Assert.True(dialogs.Saw("Unknown object"), string.Join("\n", dialogs.Seen));
+                Assert.Equal("Sample.ppt", host.App.ActivePresentation.Name);
             }
         }
 
@@ -235,15 +306,15 @@ namespace MelraRex.Tests
                     frm.pptFileName = "Course";
                     Func<string[]> titles = () =>
                     {
-                        Assert.True((bool)create.Invoke(frm, new object[] { work, "Slide001_Intro.swf;Slide002.swf;controller_.swf;" }));
+                        Assert.True((bool)create.Invoke(frm, new object[] { work, "Slide001_Intro.swf;Slide002.swf;Deck.swf;controller_.swf;" }));
                         XmlDocument manifest = new XmlDocument();
                         manifest.Load(Path.Combine(work, "swf", "imsmanifest.xml"));
                         return manifest.GetElementsByTagName("item").Cast<XmlElement>().Select(i => i["title"].InnerText + "=" +
                             manifest.SelectSingleNode("//*[@identifier='" + i.GetAttribute("identifierref") + "']/@href").Value).ToArray();
                     };
-                    Assert.Equal(new[] { "Slide001_Intro=Slide001_Intro.htm", "Slide002=Slide002.htm" }, titles());
+                    Assert.Equal(new[] { "Slide001_Intro=Slide001_Intro.htm", "Slide002=Slide002.htm", "Deck=Deck.htm" }, titles());
                     frm.Find<CheckBox>("chkEbook").Checked = true;
-                    Assert.Equal(new[] { "Intro=Slide001_Intro.swf", "Slide002=Slide002.swf" }, titles());
+                    Assert.Equal(new[] { "Intro=Slide001_Intro.swf", "Slide002=Slide002.swf", "Deck=Deck.swf" }, titles());
                 }
             }
             finally
