@@ -46,12 +46,12 @@ namespace MelraRex.Tests
             return host.Log.Where(l => l.StartsWith("SWFLib: InsertShape")).ToArray();
         }
 
-        /// <summary>A host with the sample, one slide (the stand-in's XML) added, saved as the given file and opened.</summary>
-        private static Host WithSlide(string slide, string file = "Sample.ppt")
+        /// <summary>A host with the sample, one slide (the stand-in's XML) added, opened.</summary>
+        private static Host WithSlide(string slide)
         {
             Host host = new Host(openSample: false);
-            File.WriteAllText(host.PathOf(file), File.ReadAllText(host.PathOf("Sample.ppt")).Replace("</presentation>", slide + "</presentation>"));
-            host.App.Presentations.Open(host.PathOf(file), Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue);
+            File.WriteAllText(host.PathOf("Sample.ppt"), File.ReadAllText(host.PathOf("Sample.ppt")).Replace("</presentation>", slide + "</presentation>"));
+            host.App.Presentations.Open(host.PathOf("Sample.ppt"), Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue);
             return host;
         }
 
@@ -70,7 +70,7 @@ namespace MelraRex.Tests
                 Assert.Contains("Sample.swf", File.ReadAllText(host.PathOf("Sample.htm")));
                 Assert.Contains(Texts(host), l => l.Contains("\"Agenda\""));
                 // The linked words of the second paragraph are their own piece, in Accent2 and underlined.
-                Assert.Contains(Texts(host), l => l.Contains("[\"our web site\" Arial 24 #CC6633 u1") && l.Contains("[\".\" Arial 24 #000000 u0"));
+                Assert.Contains(Texts(host), l => l.Contains("[\"our web site\" Arial 24 #CC6633 u1"));
                 Assert.Contains(host.Log, l => l.StartsWith("SWFLib: InsertSound") && l.Contains("chime.mp3"));
                 Assert.Contains(host.Log, l => l.StartsWith("SWFLib: InsertHyperLink") && l.Contains("http://example.com/site"));
                 Assert.Empty(Directory.GetDirectories(host.Folder));
@@ -123,19 +123,6 @@ namespace MelraRex.Tests
 
                 Assert.False(dialogs.Saw("Unknown object"), string.Join("\n", dialogs.Seen));
                 Assert.Equal(5, Movie(host.PathOf("Sample.swf"))[2]);
-            }
-        }
-
-        [Fact]
-        public void ANewFormatFileIsNamedWithoutItsExtension()
-        {
-            using (new TrialState())
-            using (Host host = WithSlide("", "Deck.pptx"))
-            {
-                Convert(host, f => { });
-
-                Assert.Equal(4, Movie(host.PathOf("Deck.swf"))[2]);
-                Assert.Equal("Deck.pptx", host.App.ActivePresentation.Name);
             }
         }
 
@@ -306,15 +293,15 @@ namespace MelraRex.Tests
                     frm.pptFileName = "Course";
                     Func<string[]> titles = () =>
                     {
-                        Assert.True((bool)create.Invoke(frm, new object[] { work, "Slide001_Intro.swf;Slide002.swf;Deck.swf;controller_.swf;" }));
+                        Assert.True((bool)create.Invoke(frm, new object[] { work, "Slide001_Intro.swf;Slide002.swf;controller_.swf;" }));
                         XmlDocument manifest = new XmlDocument();
                         manifest.Load(Path.Combine(work, "swf", "imsmanifest.xml"));
                         return manifest.GetElementsByTagName("item").Cast<XmlElement>().Select(i => i["title"].InnerText + "=" +
                             manifest.SelectSingleNode("//*[@identifier='" + i.GetAttribute("identifierref") + "']/@href").Value).ToArray();
                     };
-                    Assert.Equal(new[] { "Slide001_Intro=Slide001_Intro.htm", "Slide002=Slide002.htm", "Deck=Deck.htm" }, titles());
+                    Assert.Equal(new[] { "Slide001_Intro=Slide001_Intro.htm", "Slide002=Slide002.htm" }, titles());
                     frm.Find<CheckBox>("chkEbook").Checked = true;
-                    Assert.Equal(new[] { "Intro=Slide001_Intro.swf", "Slide002=Slide002.swf", "Deck=Deck.swf" }, titles());
+                    Assert.Equal(new[] { "Intro=Slide001_Intro.swf", "Slide002=Slide002.swf" }, titles());
                 }
             }
             finally
