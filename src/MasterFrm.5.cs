@@ -558,6 +558,8 @@ namespace MelraRex
             int Fields = Cols + 1;
             string AUList;
             string entryid;
+            FileStream fs = null;
+            StreamWriter sw = null;
             try
             {
                 System.Reflection.Assembly objAsem;
@@ -566,7 +568,7 @@ namespace MelraRex
                 // The .crs and .au templates are read from the folder holding the running
                 // assembly, not from src.
                 LoadPath = Path.GetDirectoryName(LoadPath);
-                FileStream  fs = new FileStream(LoadPath + "\\Course.crs",FileMode.Open,FileAccess.Read);
+                fs = new FileStream(LoadPath + "\\Course.crs",FileMode.Open,FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 AUList = sr.ReadToEnd();
                 // Title is filled with the course ID as well, and the SWF count placeholder gets
@@ -575,7 +577,7 @@ namespace MelraRex
                 AUList = AUList.Replace("<<Title>>",CrsID);
                 AUList = AUList.Replace("<<Fields>>",Convert.ToString(Fields,10));
                 AUList = AUList.Replace("<<SWFFiles>>",Convert.ToString(Cols,10));
-                StreamWriter sw =new StreamWriter(SWFProcessPath + "swf\\Course.crs");
+                sw =new StreamWriter(SWFProcessPath + "swf\\Course.crs");
                 sw.Write(AUList);
                 sw.Close();
                 sr.Close();
@@ -695,6 +697,8 @@ namespace MelraRex
             }
             catch
             {
+                if (sw != null) sw.Close();
+                if (fs != null) fs.Close();
                 return false;
             }
             return true;
