@@ -298,22 +298,22 @@ namespace MelraRex
                                         //  end of SlideMaster pic
                                         System.IO.File.Delete(currentAssemblyPath + "\\" + slide.Background.Name + slide.SlideNumber + ".png");
 
-                                        ((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
+                                        ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
 
                                         // Ungrouping, AdjustMasterShape and AdjustMasterTextBox are neccessary to get correct position of the sprites of the Masters
-                                        foreach (PowerPoint.Shape shape in ((PowerPoint._Master)slide.Master).Shapes)
+                                        foreach (PowerPoint.Shape shape in slide.Master.Shapes)
                                             UnGroup(shape);
 
                                         // Perform Adjust Shape of the this master as it were the other shapes
                                         AdjustMasterShape(slide.Master);
                                         AdjustMasterTextBox(slide.Master);
 
-                                        foreach (PowerPoint.Shape this_shape in ((PowerPoint._Master)slide.Master).Shapes)
+                                        foreach (PowerPoint.Shape this_shape in slide.Master.Shapes)
                                         {
                                             CorrectRotatedText(this_shape,1);
                                         }
 
-                                        foreach (PowerPoint.Shape shape in ((PowerPoint._Master)slide.Master).Shapes)
+                                        foreach (PowerPoint.Shape shape in slide.Master.Shapes)
                                         {
                                             string MstrShapeBehavior = null;
 
@@ -329,8 +329,8 @@ namespace MelraRex
 
                                             if (shape.Type == MsoShapeType.msoPicture || shape.Type == MsoShapeType.msoEmbeddedOLEObject)
                                             {
-                                                ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".wmf", PowerPoint.PpShapeFormat.ppShapeFormatWMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
-                                                ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".bmp", PowerPoint.PpShapeFormat.ppShapeFormatBMP, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                                shape.Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".wmf", PowerPoint.PpShapeFormat.ppShapeFormatWMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                                shape.Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".bmp", PowerPoint.PpShapeFormat.ppShapeFormatBMP, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
                                                 image = System.Drawing.Image.FromFile(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".bmp", true);
                                                 width = image.Width;
                                                 height = image.Height;
@@ -533,17 +533,17 @@ namespace MelraRex
 #endif
                                         System.IO.File.Delete(currentAssemblyPath + "\\" + slide.Background.Name + slide.SlideNumber + ".png");
 
-                                        ((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewMasterThumbnails;
+                                        ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewMasterThumbnails;
 
                                         // Ungrouping, AdjustMasterShape and AdjustMasterTextBox are neccessary to get correct position of the sprites of the Masters
-                                        foreach (PowerPoint.Shape shape in ((PowerPoint._Master)slide.Master).Shapes)
+                                        foreach (PowerPoint.Shape shape in slide.Master.Shapes)
                                             UnGroup(shape);
 
                                         // Perform Adjust Shape of the this master as it were the other shapes
                                         AdjustMasterShape(slide.Master);
                                         AdjustMasterTextBox(slide.Master);
 
-                                        foreach (PowerPoint.Shape this_shape in ((PowerPoint._Master)slide.Master).Shapes)
+                                        foreach (PowerPoint.Shape this_shape in slide.Master.Shapes)
                                         {
                                             if (oddevenTitleMaster != 1)
                                             {
@@ -555,7 +555,7 @@ namespace MelraRex
                                             }
                                         }
 
-                                        foreach (PowerPoint.Shape shape in ((PowerPoint._Master)slide.Master).Shapes)
+                                        foreach (PowerPoint.Shape shape in slide.Master.Shapes)
                                         {
                                             string MstrShapeBehavior = null;
 
@@ -568,8 +568,8 @@ namespace MelraRex
 
                                             if (shape.Type == MsoShapeType.msoPicture || shape.Type == MsoShapeType.msoEmbeddedOLEObject)
                                             {
-                                                ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".wmf", PowerPoint.PpShapeFormat.ppShapeFormatWMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
-                                                ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".bmp", PowerPoint.PpShapeFormat.ppShapeFormatBMP, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                                shape.Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".wmf", PowerPoint.PpShapeFormat.ppShapeFormatWMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                                shape.Export(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".bmp", PowerPoint.PpShapeFormat.ppShapeFormatBMP, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
                                                 image = System.Drawing.Image.FromFile(currentAssemblyPath + "\\" + shape.Name + slide.SlideNumber + ".bmp", true);
                                                 width = image.Width;
                                                 height = image.Height;
@@ -771,7 +771,7 @@ namespace MelraRex
 
                             int zOrderForBackgroundPic = 0;
 
-                            ((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
+                            ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
 
                             #region strTempFolder
                             string strTempFolderName = "";
@@ -805,7 +805,7 @@ namespace MelraRex
                                     String txt = slide.Hyperlinks[hyplink].TextToDisplay;
                                     for (int p = 1; p <= slide.Shapes.Count; p++)
                                     {
-                                        PowerPoint.Shape myShape = (PowerPoint.Shape)slide.Shapes[p];
+                                        PowerPoint.Shape myShape = slide.Shapes[p];
                                         try
                                         {
                                             if (myShape.TextFrame.TextRange.Find(txt, 0, MsoTriState.msoTrue, MsoTriState.msoTrue).ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink.Address != null)
@@ -870,7 +870,7 @@ namespace MelraRex
                             // get Shape sequence
                             for (int k = 0; k < allShapes.Count; k++)
                             {
-                                PowerPoint.Shape shape = (PowerPoint.Shape)allShapes[shpId[k]];
+                                PowerPoint.Shape shape = allShapes[shpId[k]];
                                 xmlSW_shape.WriteStartElement("Shape");
                                 myCounterVal++;
 
@@ -951,16 +951,15 @@ namespace MelraRex
                                                 shape.Copy();
                                                 // Create a temperory presentation
                                                 PowerPoint.Presentation p = null;
-                                                PowerPoint._Application app = null;
-                                                app = (PowerPoint._Application)Connect.applicationObject;
+                                                PowerPoint._Application app = Connect.applicationObject;
 
                                                 app.Presentations.Add(MsoTriState.msoTrue);
                                                 app.ActivePresentation.Slides.Add(1, PowerPoint.PpSlideLayout.ppLayoutBlank);
 
                                                 app.ActiveWindow.View.GotoSlide(1);
                                                 // Paste the object to the presentation
-                                                p = (PowerPoint.Presentation)PowerPointAppObj.ActivePresentation;
-                                                ((PowerPoint.Slide)p.Slides[1]).Shapes.Paste();
+                                                p = PowerPointAppObj.ActivePresentation;
+                                                p.Slides[1].Shapes.Paste();
                                                 // Save the presentation
                                                 p.SaveAs((strTempFolderName + "\\sound.ppt"), PowerPoint.PpSaveAsFileType.ppSaveAsPresentation, MsoTriState.msoTrue);
                                                 // Publish it to html
@@ -1017,10 +1016,10 @@ namespace MelraRex
                                     {
                                         bdisplayProgressOnce = false;
                                         float rotation = 0;
-                                        ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".bmp", PowerPoint.PpShapeFormat.ppShapeFormatBMP, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
-                                        ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".gif", PowerPoint.PpShapeFormat.ppShapeFormatGIF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
-                                        ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".wmf", PowerPoint.PpShapeFormat.ppShapeFormatWMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
-                                        ((PowerPoint._Shape)shape).Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf", PowerPoint.PpShapeFormat.ppShapeFormatEMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                        shape.Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".bmp", PowerPoint.PpShapeFormat.ppShapeFormatBMP, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                        shape.Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".gif", PowerPoint.PpShapeFormat.ppShapeFormatGIF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                        shape.Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".wmf", PowerPoint.PpShapeFormat.ppShapeFormatWMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
+                                        shape.Export(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".emf", PowerPoint.PpShapeFormat.ppShapeFormatEMF, 0, 0, PowerPoint.PpExportMode.ppClipRelativeToSlide);
 
                                         Image img = null;
                                         switch (pQuality)
@@ -1127,7 +1126,7 @@ namespace MelraRex
                                             // get Hyperlink Also
                                             if (shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action == PowerPoint.PpActionType.ppActionHyperlink)
                                             {
-                                                PowerPoint.Hyperlink link = (PowerPoint.Hyperlink)shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+                                                PowerPoint.Hyperlink link = shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                                 Url = link.Address;
                                                 xmlSW_shape.WriteElementString("ShpUrl", Url);
                                             }
@@ -1181,7 +1180,7 @@ namespace MelraRex
                                                             {
                                                                 if (shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action == PowerPoint.PpActionType.ppActionHyperlink)
                                                                 {
-                                                                    PowerPoint.Hyperlink link = (PowerPoint.Hyperlink)shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+                                                                    PowerPoint.Hyperlink link = shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                                                     Url = link.Address;
                                                                     xmlSW_shape.WriteElementString("ShpUrl", Url);
                                                                 }
@@ -1253,7 +1252,7 @@ namespace MelraRex
                                                             {
                                                                 if (shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action == PowerPoint.PpActionType.ppActionHyperlink)
                                                                 {
-                                                                    PowerPoint.Hyperlink link = (PowerPoint.Hyperlink)shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+                                                                    PowerPoint.Hyperlink link = shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                                                     Url = link.Address;
                                                                     xmlSW_shape.WriteElementString("ShpUrl", Url);
                                                                 }
@@ -1332,7 +1331,7 @@ namespace MelraRex
                                                         {
                                                             if (shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action == PowerPoint.PpActionType.ppActionHyperlink)
                                                             {
-                                                                PowerPoint.Hyperlink link = (PowerPoint.Hyperlink)shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+                                                                PowerPoint.Hyperlink link = shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                                                 Url = link.Address;
                                                                 xmlSW_shape.WriteElementString("ShpUrl", Url);
                                                             }
@@ -1409,7 +1408,7 @@ namespace MelraRex
                                                     {
                                                         if (shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action == PowerPoint.PpActionType.ppActionHyperlink)
                                                         {
-                                                            PowerPoint.Hyperlink link = (PowerPoint.Hyperlink)shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+                                                            PowerPoint.Hyperlink link = shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                                             Url = link.Address;
                                                             xmlSW_shape.WriteElementString("ShpUrl", Url);
                                                         }
@@ -1487,7 +1486,7 @@ namespace MelraRex
                                                         {
                                                             if (shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Action == PowerPoint.PpActionType.ppActionHyperlink)
                                                             {
-                                                                PowerPoint.Hyperlink link = (PowerPoint.Hyperlink)shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
+                                                                PowerPoint.Hyperlink link = shape.ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink;
                                                                 Url = link.Address;
                                                                 xmlSW_shape.WriteElementString("ShpUrl", Url);
                                                             }

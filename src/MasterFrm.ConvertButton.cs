@@ -161,7 +161,7 @@ namespace MelraRex
 				// as active.
 				ActiveDocObj = PowerPointAppObj.ActivePresentation;
 				PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
-				((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
+				ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
 
 				if (radDefault.Checked)
 				{
@@ -177,7 +177,7 @@ namespace MelraRex
 				}
 				//Correcting the Shapes which are rotated
 				int i = 1;
-				((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
+				ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
 				bool Mstr, Mstr2, mstrcount;
 				Mstr = false;
 				Mstr2 = false;
@@ -216,14 +216,14 @@ namespace MelraRex
 							continue;
 						}
 
-						if (((PowerPoint._Master)(Sld.Master)).Name == "SlideMaster" && Mstr == false)
+						if (Sld.Master.Name == "SlideMaster" && Mstr == false)
 						{
 
 							PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlideMaster;
 							Mstr = true;
 							Mstr2 = true;
 						}
-						if (((PowerPoint._Master)(Sld.Master)).Name == "TitleMaster" && mstrcount == false)
+						if (Sld.Master.Name == "TitleMaster" && mstrcount == false)
 						{
 							PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewTitleMaster;
 							mstrcount = true;
@@ -232,7 +232,7 @@ namespace MelraRex
 						if (Mstr2 == true)
 						{
 							Mstr2 = false;
-							foreach (PowerPoint.Shape np in ((PowerPoint._Master)(Sld.Master)).Shapes)
+							foreach (PowerPoint.Shape np in Sld.Master.Shapes)
 							{
 								if (np.Type == Office.MsoShapeType.msoTextBox)
 								{
@@ -326,13 +326,13 @@ namespace MelraRex
 					// once, on the first slide that uses it.
 					if ((Mstr == false) || (mstrcount == false))
 					{
-						if (((PowerPoint._Master)(Slde.Master)).Name == "SlideMaster" && Mstr == false)
+						if (Slde.Master.Name == "SlideMaster" && Mstr == false)
 						{
 
 							Mstr = true;
 							Mstr2 = true;
 						}
-						if (((PowerPoint._Master)(Slde.Master)).Name == "TitleMaster" && mstrcount == false)
+						if (Slde.Master.Name == "TitleMaster" && mstrcount == false)
 						{
 							mstrcount = true;
 							Mstr2 = true;
@@ -340,7 +340,7 @@ namespace MelraRex
 						if (Mstr2 == true)
 						{
 							Mstr2 = false;
-							foreach (PowerPoint.Shape np in ((PowerPoint._Master)(Slde.Master)).Shapes)
+							foreach (PowerPoint.Shape np in Slde.Master.Shapes)
 							{
 								if (np.Type == Office.MsoShapeType.msoTextBox)
 								{
@@ -382,7 +382,7 @@ namespace MelraRex
 				}
 
 				ActiveDocObj.Save();
-				((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
+				ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
 				// The range is parsed and validated again against the edited copy before
 				// conversion.
 				if (rdbDetailedRange.Checked)
@@ -411,7 +411,7 @@ namespace MelraRex
 					{
 						// For a whole-presentation export, SlideNumber is collected for every
 						// slide, in slide order.
-						InputParsing.Add(((PowerPoint._Slide)(ActiveDocObj.Slides[SldCount1])).SlideNumber);
+						InputParsing.Add(ActiveDocObj.Slides[SldCount1].SlideNumber);
 
 					}
 
@@ -434,7 +434,7 @@ namespace MelraRex
 							// breaks are turned into spaces, the title is cut to 25 characters,
 							// and characters not allowed in file names are removed. For example,
 							// "Intro: A/B" becomes "Intro AB".
-							CurrentSlideTitle = ((PowerPoint._Slide)(ActiveDocObj.Slides[sn])).Shapes.Title.TextFrame.TextRange.Text;
+							CurrentSlideTitle = ActiveDocObj.Slides[sn].Shapes.Title.TextFrame.TextRange.Text;
 							CurrentSlideTitle = CurrentSlideTitle.Replace("\t", " ");
 							CurrentSlideTitle = CurrentSlideTitle.Replace("\n", " ");
 							CurrentSlideTitle = CurrentSlideTitle.Replace("\v", " ");
@@ -657,7 +657,7 @@ namespace MelraRex
 
 				ActiveDocObj = PowerPointAppObj.ActivePresentation;
 				PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
-				((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
+				ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
 			}
 			catch (System.Exception)
 			{
@@ -681,7 +681,7 @@ namespace MelraRex
 					}
 					ActiveDocObj = PowerPointAppObj.ActivePresentation;
 					PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
-					((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
+					ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
 				}
 
 				try

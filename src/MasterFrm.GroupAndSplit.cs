@@ -125,8 +125,8 @@ namespace MelraRex
 		private bool ReGroupImg(PowerPoint.Shape pptShape,PowerPoint.Slide sld)
 		{
 			
-			((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType=PowerPoint.PpViewType.ppViewSlide;
-			((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.View.GotoSlide(((PowerPoint._Slide)sld).SlideIndex);
+			ActiveDocObj.Application.ActiveWindow.ViewType=PowerPoint.PpViewType.ppViewSlide;
+			ActiveDocObj.Application.ActiveWindow.View.GotoSlide(sld.SlideIndex);
 
 			int orgOrder = 0;
 			PowerPoint.PpEntryEffect orgEntryEffect;
@@ -152,7 +152,7 @@ namespace MelraRex
 			{
 				// Any failure, for example fewer than two names to group, is swallowed in the
 				// catch, and the pieces stay ungrouped.
-				PowerPoint.ShapeRange pptRange = ((PowerPoint._Slide)sld).Shapes.Range((object)sArray);
+				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(sArray);
 				pptRange.Select(Microsoft.Office.Core.MsoTriState.msoTrue);
 				PowerPoint.Shape grpShape = pptRange.Group();
 				
@@ -259,7 +259,7 @@ namespace MelraRex
 			char[] delimiter = {';'};
 
 			int jj =0;
-			foreach(PowerPoint.Shape pptShape in ((PowerPoint._Slide)sld).Shapes)
+			foreach(PowerPoint.Shape pptShape in sld.Shapes)
 			{
 				if(pptShape.Type == Microsoft.Office.Core.MsoShapeType.msoLine && pptShape.AnimationSettings.Animate ==Microsoft.Office.Core.MsoTriState.msoFalse)
 				{
@@ -276,7 +276,7 @@ namespace MelraRex
 
 			try
 			{
-				PowerPoint.ShapeRange pptRange = ((PowerPoint._Slide)sld).Shapes.Range((object)xx);
+				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(xx);
 				pptRange.Select(Microsoft.Office.Core.MsoTriState.msoTrue);
 				pptRange.Group();
 			}
@@ -298,7 +298,7 @@ namespace MelraRex
 			char[] delimiter = {';'};
 
 			int jj =0;
-			foreach(PowerPoint.Shape pptShape in ((PowerPoint._Slide)sld).Shapes)
+			foreach(PowerPoint.Shape pptShape in sld.Shapes)
 			{
 				if(pptShape.Connector == Microsoft.Office.Core.MsoTriState.msoTrue && pptShape.AnimationSettings.Animate ==Microsoft.Office.Core.MsoTriState.msoFalse)
 				{
@@ -314,9 +314,9 @@ namespace MelraRex
 
 			try
 			{
-				PowerPoint.ShapeRange pptRange = ((PowerPoint._Slide)sld).Shapes.Range((object)xx);
-				((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.ViewType=PowerPoint.PpViewType.ppViewSlide;
-				((PowerPoint._Application)ActiveDocObj.Application).ActiveWindow.View.GotoSlide(((PowerPoint._Slide)sld).SlideIndex);
+				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(xx);
+				ActiveDocObj.Application.ActiveWindow.ViewType=PowerPoint.PpViewType.ppViewSlide;
+				ActiveDocObj.Application.ActiveWindow.View.GotoSlide(sld.SlideIndex);
 
 				pptRange.Select(Microsoft.Office.Core.MsoTriState.msoTrue);
 				pptRange.Group();
@@ -519,13 +519,13 @@ namespace MelraRex
 		/// </summary>
 		public bool SplitShape_old(PowerPoint.Slide sldObj)
 		{
-			int noOfShapes = ((PowerPoint._Slide)sldObj).Shapes.Count;
+			int noOfShapes = sldObj.Shapes.Count;
 			PowerPoint.Shape pptShape=null;
 			// noOfShapes is captured before the loop. The early return after the first change
 			// keeps the added text box from being visited with stale indices.
 			for(int index=1;index <= noOfShapes ; index++)
 			{
-				pptShape = (PowerPoint.Shape) ((PowerPoint._Slide)sldObj).Shapes[index];
+				pptShape = sldObj.Shapes[index];
 				if(pptShape.Type != Microsoft.Office.Core.MsoShapeType.msoTextBox &&
 					pptShape.Type != Microsoft.Office.Core.MsoShapeType.msoPlaceholder)
 				{
@@ -604,7 +604,7 @@ namespace MelraRex
 						
 						PowerPoint.Shape NewTextBox;
 						int OrgZPos = pptShape.ZOrderPosition;
-						NewTextBox = ((PowerPoint._Slide)sldObj).Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,TextShape_X,TextShape_Y,
+						NewTextBox = sldObj.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,TextShape_X,TextShape_Y,
 						TextShape_Width,TextShape_Height);
 						// Copy and Paste carry over the character formatting that assigning Text
 						// would lose.
@@ -712,11 +712,11 @@ namespace MelraRex
 		/// </summary>
 		public bool SplitShape(PowerPoint.Slide sldObj)
 		{
-			int noOfShapes = ((PowerPoint._Slide)sldObj).Shapes.Count;
+			int noOfShapes = sldObj.Shapes.Count;
 			PowerPoint.Shape pptShape=null;
 			for(int index=1;index <= noOfShapes ; index++)
 			{
-				pptShape = (PowerPoint.Shape) ((PowerPoint._Slide)sldObj).Shapes[index];
+				pptShape = sldObj.Shapes[index];
 				bool lineBool = false;
 				if(pptShape.Type == Microsoft.Office.Core.MsoShapeType.msoAutoShape && pptShape.Line.Visible == Microsoft.Office.Core.MsoTriState.msoFalse && pptShape.Fill.Visible == Microsoft.Office.Core.MsoTriState.msoFalse)
 					lineBool = true;
@@ -795,7 +795,7 @@ namespace MelraRex
 						PowerPoint.Shape NewTextBox;
 						int OrgZPos = pptShape.ZOrderPosition;
 
-						NewTextBox = ((PowerPoint._Application)((PowerPoint._Slide)sldObj).Application).ActiveWindow.Selection.SlideRange.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,TextShape_X,TextShape_Y,
+						NewTextBox = sldObj.Application.ActiveWindow.Selection.SlideRange.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,TextShape_X,TextShape_Y,
 							TextShape_Width,TextShape_Height);
 
 
@@ -908,11 +908,11 @@ namespace MelraRex
 		/// </summary>
 		public bool TextFormat(PowerPoint.Slide sldObj)
 		{
-			int noOfShapes = ((PowerPoint._Slide)sldObj).Shapes.Count;
+			int noOfShapes = sldObj.Shapes.Count;
 			PowerPoint.Shape pptShape=null;
 			for(int index=1;index <= noOfShapes ; index++)
 			{
-				pptShape = (PowerPoint.Shape) ((PowerPoint._Slide)sldObj).Shapes[index];
+				pptShape = sldObj.Shapes[index];
 				if(pptShape.Type != Microsoft.Office.Core.MsoShapeType.msoTextBox &&
 					pptShape.Type != Microsoft.Office.Core.MsoShapeType.msoPlaceholder)
 				{
@@ -980,7 +980,7 @@ namespace MelraRex
 						
 						PowerPoint.Shape NewTextBox;
 						int OrgZPos = pptShape.ZOrderPosition;
-						NewTextBox = ((PowerPoint._Application)((PowerPoint._Slide)sldObj).Application).ActiveWindow.Selection.SlideRange.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,TextShape_X,TextShape_Y,
+						NewTextBox = sldObj.Application.ActiveWindow.Selection.SlideRange.Shapes.AddTextbox(Microsoft.Office.Core.MsoTextOrientation.msoTextOrientationHorizontal,TextShape_X,TextShape_Y,
 							TextShape_Width,TextShape_Height);
 						pptShape.TextFrame.TextRange.Copy();
 						NewTextBox.TextFrame.TextRange.Paste();

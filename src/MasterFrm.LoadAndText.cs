@@ -314,9 +314,9 @@ namespace MelraRex
 			{	
 				// Reading Slides.Count throws when no presentation is open. That sends control to
 				// the catch, which disables conversion instead of filling the paths.
-				int i = ((PowerPoint._Application)Connect.applicationObject).ActivePresentation.Slides.Count;//If No Presentation then it will go to catch block
-				this.txtSwfTargetPath.Text = FinalDestinationSwf = ((PowerPoint._Application)Connect.applicationObject).ActivePresentation.Path;
-				this.txtExeTargetPath.Text = FinalDestinationExe = ((PowerPoint._Application)Connect.applicationObject).ActivePresentation.Path;  
+				int i = Connect.applicationObject.ActivePresentation.Slides.Count;//If No Presentation then it will go to catch block
+				this.txtSwfTargetPath.Text = FinalDestinationSwf = Connect.applicationObject.ActivePresentation.Path;
+				this.txtExeTargetPath.Text = FinalDestinationExe = Connect.applicationObject.ActivePresentation.Path;  
 			}
 			catch
 			{

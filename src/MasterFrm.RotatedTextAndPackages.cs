@@ -48,11 +48,11 @@ namespace MelraRex
                         {
                             // The position and size here are placeholders. The label is moved onto
                             // the run's bounds below, and it grows because word wrap is off.
-                            newShape =((PowerPoint._Master) (((PowerPoint._Presentation) PowerPointAppObj.ActivePresentation).SlideMaster)).Shapes.AddLabel(MsoTextOrientation.msoTextOrientationHorizontal,49.25f+ 39.5f,399.25f,14.5f,36);
+                            newShape =PowerPointAppObj.ActivePresentation.SlideMaster.Shapes.AddLabel(MsoTextOrientation.msoTextOrientationHorizontal,49.25f+ 39.5f,399.25f,14.5f,36);
                         }
                         else if (master ==2 )
                         {
-                            newShape =((PowerPoint._Master) (((PowerPoint._Presentation) PowerPointAppObj.ActivePresentation).TitleMaster)).Shapes.AddLabel(MsoTextOrientation.msoTextOrientationHorizontal,49.25f+ 39.5f,399.25f,14.5f,36);
+                            newShape =PowerPointAppObj.ActivePresentation.TitleMaster.Shapes.AddLabel(MsoTextOrientation.msoTextOrientationHorizontal,49.25f+ 39.5f,399.25f,14.5f,36);
                         }
                         else
                         {

@@ -174,9 +174,7 @@ namespace MelraRex
                         // The rectangle is added through the active window's selection, so it
                         // lands on the slide shown in that window. This assumes that slide is
                         // sldObj.
-                        PowerPoint.Shape pptAddedShape = (
-                                    sldObj.Application as PowerPoint._Application
-                                ).ActiveWindow.Selection.SlideRange.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle,
+                        PowerPoint.Shape pptAddedShape = sldObj.Application.ActiveWindow.Selection.SlideRange.Shapes.AddShape(MsoAutoShapeType.msoShapeRectangle,
 							tLeft,tTop,shapeWidth, shapeHeight
 							);
                         // Apply works on the selected shape, so the new rectangle is selected
@@ -311,9 +309,7 @@ namespace MelraRex
 								// The original z position is saved before the text box is added,
 								// because that position is where the new text box must end up.
 								int shOrder = pptShape.ZOrderPosition;
-								pptAddedShape = (
-                                    sldObj.Application as PowerPoint._Application
-                                ).ActiveWindow.Selection.SlideRange.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal,
+								pptAddedShape = sldObj.Application.ActiveWindow.Selection.SlideRange.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal,
 									tLeft,tTop,textWidth,textHeight
 									);
 																	

@@ -107,21 +107,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public IEnumerator GetEnumerator() => pres.SlideList.ToArray().GetEnumerator();
     }
 
-    public interface _Slide
-    {
-        Application Application { get; }
-        ShapeRange Background { get; }
-        ColorScheme ColorScheme { get; }
-        MsoTriState DisplayMasterShapes { get; }
-        MsoTriState FollowMasterBackground { get; }
-        Hyperlinks Hyperlinks { get; }
-        Master Master { get; }
-        Shapes Shapes { get; }
-        int SlideIndex { get; }
-        int SlideNumber { get; }
-    }
-
-    public class Slide : _Slide
+    public class Slide
     {
         internal readonly Presentation Pres;
         internal int? OwnBackColor, OwnAccent2;
@@ -146,16 +132,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int SlideNumber => SlideIndex;
     }
 
-    public interface _Master
-    {
-        ShapeRange Background { get; }
-        float Height { get; }
-        float Width { get; }
-        string Name { get; }
-        Shapes Shapes { get; }
-    }
-
-    public class Master : _Master
+    public class Master
     {
         private readonly Presentation pres;
         internal int BackColor = 0xFFFFFF, Accent2;

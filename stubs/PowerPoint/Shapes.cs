@@ -137,12 +137,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Shape this[object Index] => Shape.Pick(items, Index);
     }
 
-    public interface _Shape
-    {
-        void Export(string PathName, PpShapeFormat Filter, int ScaleWidth = 0, int ScaleHeight = 0, PpExportMode ExportMode = PpExportMode.ppRelativeToSlide);
-    }
-
-    public class Shape : _Shape
+    public class Shape
     {
         internal Shapes Owner;              // the slide's or master's shapes (also for shapes in groups)
         internal Shape Parent;              // the group this shape is in, if any
