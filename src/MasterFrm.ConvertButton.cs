@@ -40,7 +40,7 @@ namespace MelraRex
 
 				}
 
-				ArrayList InputParsing = null;
+				ArrayList slideRange = null;
 
 				PowerPointAppObj = Connect.applicationObject;
 				ActiveDocObj = PowerPointAppObj.ActivePresentation;
@@ -79,15 +79,15 @@ namespace MelraRex
 				{
 					UserRange = 1;
 
-					InputParsing = RangeParser.Pars(txtSlideRange.Text);
+					slideRange = RangeParser.Pars(txtSlideRange.Text);
 
-					if (InputParsing == null)
+					if (slideRange == null)
 					{
 						return;
 					}
 					// Only the last parsed entry is checked against the slide count. The range
 					// list is treated as ending with its highest slide number.
-					if (Convert.ToInt32(InputParsing[InputParsing.Count - 1].ToString()) > ActiveDocObj.Slides.Count)
+					if (Convert.ToInt32(slideRange[slideRange.Count - 1].ToString()) > ActiveDocObj.Slides.Count)
 					{
 						MessageBox.Show(this, "Please provide range properly", "MelraRex Converter");
 						this.Show();
@@ -135,18 +135,14 @@ namespace MelraRex
 				Directory.CreateDirectory(SWFProcessPath);
 				Directory.CreateDirectory(SWFProcessPath + "output");
 				Directory.CreateDirectory(SWFProcessPath + "ppt");
-				Directory.CreateDirectory(SWFProcessPath + "swf"); ;
+				Directory.CreateDirectory(SWFProcessPath + "swf");
 				Directory.CreateDirectory(SWFProcessPath + "exe");
 				currentAssemblyPath = SWFProcessPath + "output";
 
 				//Finding home of Executing Assembly
-				Assembly NQFInfo = System.Reflection.Assembly.GetExecutingAssembly();
-				string HomeDir1 = NQFInfo.Location;
-
 				// Keeps only the folder part of the assembly location. The bundled player and
 				// e-book files are copied from this folder.
-				HomeDir1 = Path.GetDirectoryName(HomeDir1);
-				HomeDir = HomeDir1;
+				HomeDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 				// Captured before SaveAs, because after SaveAs FullName points at temp.ppt and the
 				// original could no longer be reopened.
 				OrgFileName = ActiveDocObj.FullName;
@@ -176,12 +172,11 @@ namespace MelraRex
 					pQuality = picQuality.High;
 				}
 				//Correcting the Shapes which are rotated
-				int i = 1;
 				ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
-				bool Mstr, Mstr2, mstrcount;
-				Mstr = false;
-				Mstr2 = false;
-				mstrcount = false;
+				bool slideMasterDone, masterPending, titleMasterDone;
+				slideMasterDone = false;
+				masterPending = false;
+				titleMasterDone = false;
 				// First pass. Rotated text boxes are set to shrink their shape to fit the text,
 				// first on the slides and then once on each master kind.
 				foreach (PowerPoint.Slide Sld in ActiveDocObj.Slides)
@@ -211,27 +206,27 @@ namespace MelraRex
 						// Once both the slide master and the title master have been handled,
 						// master work is skipped for the remaining slides. The slide's own shapes
 						// above are still processed.
-						if ((Mstr == true) && (mstrcount == true))
+						if ((slideMasterDone == true) && (titleMasterDone == true))
 						{
 							continue;
 						}
 
-						if (Sld.Master.Name == "SlideMaster" && Mstr == false)
+						if (Sld.Master.Name == "SlideMaster" && slideMasterDone == false)
 						{
 
 							PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlideMaster;
-							Mstr = true;
-							Mstr2 = true;
+							slideMasterDone = true;
+							masterPending = true;
 						}
-						if (Sld.Master.Name == "TitleMaster" && mstrcount == false)
+						if (Sld.Master.Name == "TitleMaster" && titleMasterDone == false)
 						{
 							PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewTitleMaster;
-							mstrcount = true;
-							Mstr2 = true;
+							titleMasterDone = true;
+							masterPending = true;
 						}
-						if (Mstr2 == true)
+						if (masterPending == true)
 						{
-							Mstr2 = false;
+							masterPending = false;
 							foreach (PowerPoint.Shape np in Sld.Master.Shapes)
 							{
 								if (np.Type == Office.MsoShapeType.msoTextBox)
@@ -272,105 +267,103 @@ namespace MelraRex
 									sh.TextFrame.TextRange.Paragraphs(jcount, -1).ParagraphFormat.Bullet.Visible = MsoTriState.msoFalse;
 								}
 
-								ArrayList Tr = new ArrayList();
+								ArrayList lines = new ArrayList();
 								for (int P = 1; P <= sh.TextFrame.TextRange.Runs(-1, -1).Count; P++)
 								{
 									for (int S = 1; S <= sh.TextFrame.TextRange.Runs(P, -1).Sentences(-1, -1).Count; S++)
 									{
-										int Con = sh.TextFrame.TextRange.Runs(P, -1).Sentences(S, -1).Lines(-1, -1).Count;
-										if (Con != 0)
+										int lineCount = sh.TextFrame.TextRange.Runs(P, -1).Sentences(S, -1).Lines(-1, -1).Count;
+										if (lineCount != 0)
 										{
-											for (int C = 1; C <= Con; C++)
+											for (int C = 1; C <= lineCount; C++)
 											{
 												PowerPoint.TextRange T = sh.TextFrame.TextRange.Runs(P, -1).Sentences(S, -1).Lines(C, -1);
 												// Lines that are blank after trimming are not
 												// collected, so they take no colour offset.
 												if (T.TrimText().Text != "")
 												{
-													Tr.Add(T);
+													lines.Add(T);
 												}
 											}
 										}
 									}
 								}
 								int I = 1;
-								foreach (PowerPoint.TextRange TRngs in Tr)
+								foreach (PowerPoint.TextRange line in lines)
 								{
-									if (TRngs.Font.Color.RGB < 30000)
+									if (line.Font.Color.RGB < 30000)
 									{
-										TRngs.Font.Color.RGB = TRngs.Font.Color.RGB + I;
+										line.Font.Color.RGB = line.Font.Color.RGB + I;
 										I++;
 									}
 									else
 									{
-										TRngs.Font.Color.RGB = TRngs.Font.Color.RGB - I;
+										line.Font.Color.RGB = line.Font.Color.RGB - I;
 										I++;
 									}
 								}
 							}
 						}
 					}
-					i++;
 				}
 
 				ActiveDocObj.Save();
-				i = 1;
-				Mstr = false;
-				mstrcount = false;
-				Mstr2 = false;
+				slideMasterDone = false;
+				titleMasterDone = false;
+				masterPending = false;
 
 				foreach (PowerPoint.Slide Slde in ActiveDocObj.Slides)
 				{
 
 					// Masters are shared by many slides, so each master kind is recoloured only
 					// once, on the first slide that uses it.
-					if ((Mstr == false) || (mstrcount == false))
+					if ((slideMasterDone == false) || (titleMasterDone == false))
 					{
-						if (Slde.Master.Name == "SlideMaster" && Mstr == false)
+						if (Slde.Master.Name == "SlideMaster" && slideMasterDone == false)
 						{
 
-							Mstr = true;
-							Mstr2 = true;
+							slideMasterDone = true;
+							masterPending = true;
 						}
-						if (Slde.Master.Name == "TitleMaster" && mstrcount == false)
+						if (Slde.Master.Name == "TitleMaster" && titleMasterDone == false)
 						{
-							mstrcount = true;
-							Mstr2 = true;
+							titleMasterDone = true;
+							masterPending = true;
 						}
-						if (Mstr2 == true)
+						if (masterPending == true)
 						{
-							Mstr2 = false;
+							masterPending = false;
 							foreach (PowerPoint.Shape np in Slde.Master.Shapes)
 							{
 								if (np.Type == Office.MsoShapeType.msoTextBox)
 								{
 									if (np.Rotation > 0)
 									{
-										ArrayList TrMS = new ArrayList();
+										ArrayList lines = new ArrayList();
 										for (int P = 1; P <= np.TextFrame.TextRange.Runs(-1, -1).Count; P++)
 										{
 											for (int S = 1; S <= np.TextFrame.TextRange.Runs(P, -1).Sentences(-1, -1).Count; S++)
 											{
-												int Con = np.TextFrame.TextRange.Runs(P, -1).Sentences(S, -1).Lines(-1, -1).Count;
-												if (Con != 0)
+												int lineCount = np.TextFrame.TextRange.Runs(P, -1).Sentences(S, -1).Lines(-1, -1).Count;
+												if (lineCount != 0)
 												{
-													for (int C = 1; C <= Con; C++)
+													for (int C = 1; C <= lineCount; C++)
 													{
 														PowerPoint.TextRange T = np.TextFrame.TextRange.Runs(P, -1).Sentences(S, -1).Lines(C, -1);
 														if (T.TrimText().Text != "")
 														{
-															TrMS.Add(T);
+															lines.Add(T);
 														}
 													}
 												}
 											}
 										}
 										int I = 1;
-										foreach (PowerPoint.TextRange TRngs in TrMS)
+										foreach (PowerPoint.TextRange line in lines)
 										{
 											// Master text lines always get rising offsets: 1, 2, 3
 											// and so on.
-											TRngs.Font.Color.RGB = TRngs.Font.Color.RGB + I;
+											line.Font.Color.RGB = line.Font.Color.RGB + I;
 											I++;
 										}
 									}
@@ -389,13 +382,13 @@ namespace MelraRex
 				{
 					UserRange = 1;
 
-					InputParsing = RangeParser.Pars(txtSlideRange.Text);
+					slideRange = RangeParser.Pars(txtSlideRange.Text);
 
-					if (InputParsing == null)
+					if (slideRange == null)
 					{
 						return;
 					}
-					if (Convert.ToInt32(InputParsing[InputParsing.Count - 1].ToString()) > ActiveDocObj.Slides.Count)
+					if (Convert.ToInt32(slideRange[slideRange.Count - 1].ToString()) > ActiveDocObj.Slides.Count)
 					{
 						MessageBox.Show(this, "Please provide range properly", "MelraRex Converter");
 						this.Show();
@@ -406,12 +399,12 @@ namespace MelraRex
 				if (rdbCompletePresentation.Checked)
 				{
 					UserRange = 0;
-					InputParsing = new ArrayList();
+					slideRange = new ArrayList();
 					for (int SldCount1 = 1; SldCount1 <= ActiveDocObj.Slides.Count; SldCount1++)
 					{
 						// For a whole-presentation export, SlideNumber is collected for every
 						// slide, in slide order.
-						InputParsing.Add(ActiveDocObj.Slides[SldCount1].SlideNumber);
+						slideRange.Add(ActiveDocObj.Slides[SldCount1].SlideNumber);
 
 					}
 
@@ -425,7 +418,7 @@ namespace MelraRex
 					// converted.
 					p.CylinderTrackBar1.Maximum = ActiveDocObj.Slides.Count;
 					p.Show();
-					foreach (int sn in InputParsing)
+					foreach (int sn in slideRange)
 					{
 						CurrentSlideNo = sn;
 						try
@@ -444,8 +437,7 @@ namespace MelraRex
 							string Str = @"\/:*?" + "\"" + @"<>|" + "\t" + "\r" + "\n" + "\v";
 							Char[] splitChar = Str.ToCharArray();
 
-							string[] tokens = null;
-							tokens = TmpName.Split(splitChar);
+							string[] tokens = TmpName.Split(splitChar);
 							CurrentSlideTitle = null;
 							foreach (string title in tokens)
 							{
@@ -458,12 +450,11 @@ namespace MelraRex
 							// null.
 							CurrentSlideTitle = null;
 						}
-						ArrayList TempInputParsing = new ArrayList();
-						TempInputParsing.Add(sn);
+						ArrayList oneSlide = new ArrayList();
+						oneSlide.Add(sn);
 						// Each slide is converted on its own by passing a list that holds only
 						// that slide.
-						convert(currentAssemblyPath, TempInputParsing);
-						TempInputParsing = null;
+						convert(currentAssemblyPath, oneSlide);
 						p.showWithVal(sn);
 						p.Invalidate();
 						p.Update();
@@ -512,26 +503,16 @@ namespace MelraRex
 
 					if (chkEbook.Checked)
 					{
-						Assembly EbookInfo = System.Reflection.Assembly.GetExecutingAssembly();
-						string EbookHomeDir = EbookInfo.Location;
-
-						EbookHomeDir = Path.GetDirectoryName(EbookHomeDir);
-
 						CreateIMSMANIFEST(FinalDestination, ListSWF);
-						File.Copy(EbookHomeDir + "\\nqbook.swf", SWFProcessPath + "swf\\nqbook.swf", true);
-						File.Copy(EbookHomeDir + "\\nqbook.htm", SWFProcessPath + "swf\\nqbook.htm", true);
+						File.Copy(HomeDir + "\\nqbook.swf", SWFProcessPath + "swf\\nqbook.swf", true);
+						File.Copy(HomeDir + "\\nqbook.htm", SWFProcessPath + "swf\\nqbook.htm", true);
 					}
 
 					if (chkNalandaLMS.Checked)
 					{
-						Assembly LmsInfo = System.Reflection.Assembly.GetExecutingAssembly();
-						string LmsHomeDir = LmsInfo.Location;
-
-						LmsHomeDir = Path.GetDirectoryName(LmsHomeDir);
-
 						CreateIMSMANIFEST(FinalDestination, ListSWF);
-						File.Copy(LmsHomeDir + "\\nqPCPlayer.swf", SWFProcessPath + "swf\\nqPCPlayer.swf", true);
-						File.Copy(LmsHomeDir + "\\NQF_Player.htm", SWFProcessPath + "swf\\NQF_Player.htm", true);
+						File.Copy(HomeDir + "\\nqPCPlayer.swf", SWFProcessPath + "swf\\nqPCPlayer.swf", true);
+						File.Copy(HomeDir + "\\NQF_Player.htm", SWFProcessPath + "swf\\NQF_Player.htm", true);
 					}
 					// ListSWF is cleared only after every manifest has been built from it, so the
 					// next run starts with an empty list.
@@ -599,7 +580,7 @@ namespace MelraRex
 				#endregion
 				else
 				{
-					convert(currentAssemblyPath, InputParsing);
+					convert(currentAssemblyPath, slideRange);
 
 					#region If SCORM is not checked
 					// If SCORM is not checked...

@@ -15,46 +15,46 @@ namespace MelraRex
 		/// </summary>
 		private void UnGroupImg(PowerPoint.Shape pptShape)
 		{
-			bool boolVar = false;
+			bool ungroup = false;
 			try
 			{
 				// Reading GroupItems throws when the shape is not a group. The catch then leaves
-				// boolVar false, so non-groups are never ungrouped here.
-				int cOunt = pptShape.GroupItems.Count;
+				// ungroup false, so non-groups are never ungrouped here.
+				int itemCount = pptShape.GroupItems.Count;
 				if(this.ShapeHasText(pptShape))
 					
-					boolVar = true;
+					ungroup = true;
 				else
 				{
-					bool boolVar2 = false;
+					bool holdsText = false;
 					if(pptShape.Type == Microsoft.Office.Core.MsoShapeType.msoTextBox)
 					{
 						if(pptShape.Rotation != 0.0)
-							boolVar2 = false;
+							holdsText = false;
 						else 
-							boolVar2 = true;	
+							holdsText = true;	
 					}
 					else if ( pptShape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue && pptShape.TextFrame.HasText == Microsoft.Office.Core.MsoTriState.msoTrue)
-						boolVar2 = true;
+						holdsText = true;
 						
 					// A shape goes into strGroup when it has no text, or is a rotated text box.
 					// Text-bearing leaves stay out, so they remain standalone after regrouping.
-					if(boolVar2 != true)
+					if(holdsText != true)
 						strGroup = strGroup + pptShape.Name + ";" ;
 					else 
 						if(pptShape.Line.Visible != Microsoft.Office.Core.MsoTriState.msoTrue && pptShape.Fill.Visible != Microsoft.Office.Core.MsoTriState.msoTrue)
 						pptShape.ZOrder(Microsoft.Office.Core.MsoZOrderCmd.msoBringToFront);
-					boolVar = false;
+					ungroup = false;
 					
 				}
 			}
 			catch(Exception)
 			{
-				boolVar = false;
+				ungroup = false;
 					
 			}
 				
-			if(boolVar == true)
+			if(ungroup == true)
 			{
 				PowerPoint.PpEntryEffect orgEntryEffect;
 				Microsoft.Office.Core.MsoTriState orgAnimate;
@@ -76,18 +76,18 @@ namespace MelraRex
 						this.UnGroupImg(pptRange[i]);
 					else
 					{
-						bool iBool	= false;
+						bool holdsText	= false;
 						if(pptRange[i].Type == Microsoft.Office.Core.MsoShapeType.msoTextBox)
 						{
 							if(pptRange[i].Rotation != 0.0 )
-								iBool	= false;
+								holdsText	= false;
 							else 
-								iBool = true;	
+								holdsText = true;	
 						}
 						else if(pptRange[i].HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue && pptRange[i].TextFrame.HasText == Microsoft.Office.Core.MsoTriState.msoTrue || (pptRange[i].AutoShapeType == Microsoft.Office.Core.MsoAutoShapeType.msoShapeRightArrow  && pptRange[i].Rotation > 90))
-							iBool = true;
+							holdsText = true;
 							
-						if(iBool != true)
+						if(holdsText != true)
 							strGroup = strGroup + pptRange[i].Name + ";" ;
 						else 
 							if(pptRange[i].Line.Visible != Microsoft.Office.Core.MsoTriState.msoTrue && pptRange[i].Fill.Visible != Microsoft.Office.Core.MsoTriState.msoTrue)
@@ -143,10 +143,8 @@ namespace MelraRex
 			this.UnGroupImg(pptShape);
 
 			char[] delimiter = {';'};
-			// Each name is followed by ';'; the empty entry after the last one is dropped. The
-			// preallocated array is replaced by Split's result on the next line.
-			string[] sArray=new string[strGroup.Split(delimiter).Length+1];
-			sArray =strGroup.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+			// Each name is followed by ';'; the empty entry after the last one is dropped.
+			string[] sArray =strGroup.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 			try
 			{
@@ -178,29 +176,29 @@ namespace MelraRex
 		/// </summary>
 		private void UnGroup(PowerPoint.Shape pptShape)
 		{
-			bool boolVar = false;
+			bool ungroup = false;
 			
 			try
 			{
 				// Throws for non-group shapes, which the catch turns into "do not ungroup".
-				int cOunt = pptShape.GroupItems.Count;
+				int itemCount = pptShape.GroupItems.Count;
 				if(this.ShapeHasText(pptShape))
 					
-					boolVar = true;
+					ungroup = true;
 				else
 				{
 					
-					boolVar = false;
+					ungroup = false;
 					
 				}
 			}
 			catch(Exception)
 			{
-				boolVar = false;
+				ungroup = false;
 
 			}
 				
-			if(boolVar == true)
+			if(ungroup == true)
 			{
 				PowerPoint.PpEntryEffect orgEntryEffect;
 				Microsoft.Office.Core.MsoTriState orgAnimate;
@@ -254,29 +252,26 @@ namespace MelraRex
 		/// </summary>
 		private bool GroupAllPics(PowerPoint.Slide sld)
 		{
-			string sArray = "";
+			string shapeNames = "";
 
 			char[] delimiter = {';'};
 
-			int jj =0;
 			foreach(PowerPoint.Shape pptShape in sld.Shapes)
 			{
 				if(pptShape.Type == Microsoft.Office.Core.MsoShapeType.msoLine && pptShape.AnimationSettings.Animate ==Microsoft.Office.Core.MsoTriState.msoFalse)
 				{
-					sArray = sArray + pptShape.Name + ";";
-					jj++;
+					shapeNames = shapeNames + pptShape.Name + ";";
 				}
 			}
 
-			// Split replaces this array. The empty entry after the trailing ';' is dropped.
-			string[] xx = new string[jj+1];
-			xx =sArray.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+			// The empty entry after the trailing ';' is dropped.
+			string[] names =shapeNames.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 			
 
 			try
 			{
-				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(xx);
+				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(names);
 				pptRange.Select(Microsoft.Office.Core.MsoTriState.msoTrue);
 				pptRange.Group();
 			}
@@ -293,28 +288,25 @@ namespace MelraRex
 		/// </summary>
 		private bool GroupAllConnector(PowerPoint.Slide sld)
 		{
-			string sArray = "";
+			string shapeNames = "";
 
 			char[] delimiter = {';'};
 
-			int jj =0;
 			foreach(PowerPoint.Shape pptShape in sld.Shapes)
 			{
 				if(pptShape.Connector == Microsoft.Office.Core.MsoTriState.msoTrue && pptShape.AnimationSettings.Animate ==Microsoft.Office.Core.MsoTriState.msoFalse)
 				{
-					sArray = sArray + pptShape.Name + ";";
-					jj++;
+					shapeNames = shapeNames + pptShape.Name + ";";
 				}
 			}
 
-			string[] xx = new string[jj+1];
-			xx =sArray.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+			string[] names =shapeNames.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
 			
 
 			try
 			{
-				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(xx);
+				PowerPoint.ShapeRange pptRange = sld.Shapes.Range(names);
 				ActiveDocObj.Application.ActiveWindow.ViewType=PowerPoint.PpViewType.ppViewSlide;
 				ActiveDocObj.Application.ActiveWindow.View.GotoSlide(sld.SlideIndex);
 
@@ -335,10 +327,10 @@ namespace MelraRex
 		/// </summary>
 		public void AdjustTextBox(PowerPoint.Slide sldObj)
 		{
-			bool isint = false;
-			while(isint == false)
+			bool done = false;
+			while(done == false)
 			{
-				isint = SplitTextBox(sldObj);
+				done = SplitTextBox(sldObj);
 			}
 		}
 
@@ -496,17 +488,17 @@ namespace MelraRex
 		public void AdjustShape(PowerPoint.Slide sldObj)
 		{
 
-			bool isint = false;
+			bool done = false;
 
-			while(isint == false)
+			while(done == false)
 			{
-				isint = SplitShapeMixed(sldObj);
+				done = SplitShapeMixed(sldObj);
 			}
 
-			isint = false;
-			while(isint == false)
+			done = false;
+			while(done == false)
 			{
-				isint = RemoveInvisibleShapes(sldObj);
+				done = RemoveInvisibleShapes(sldObj);
 			}
 			
 		}
@@ -1061,17 +1053,17 @@ namespace MelraRex
 		public void  AdjustMasterShape(PowerPoint.Master m)
 		{
 
-			bool isint = false;
+			bool done = false;
 
-			while(isint == false)
+			while(done == false)
 			{
-				isint = SplitMasterShape(m);
+				done = SplitMasterShape(m);
 			}
 
-			isint = false;
-			while(isint == false)
+			done = false;
+			while(done == false)
 			{
-				isint = RemoveInvisibleMasterShapes(m);
+				done = RemoveInvisibleMasterShapes(m);
 			}
 			
 			

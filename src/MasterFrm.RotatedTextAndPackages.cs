@@ -25,8 +25,8 @@ namespace MelraRex
                 }
                 // Runs(-1,-1) returns every formatting run. A box with one run is left as it is;
                 // only mixed formatting is split into one label per run.
-                int tempRun =pptShape.TextFrame.TextRange.Runs(-1,-1).Count;
-                if(tempRun ==1)
+                int runCount =pptShape.TextFrame.TextRange.Runs(-1,-1).Count;
+                if(runCount ==1)
                 {
                     return;
                 }
@@ -36,7 +36,7 @@ namespace MelraRex
                     // position is then updated, so the labels stay at the original box's layer and
                     // not on top of the slide.
                     int oriZorder = pptShape.ZOrderPosition;
-                    for(int run=1;run<=tempRun;run++)
+                    for(int run=1;run<=runCount;run++)
                     {
                         int iCharLen =pptShape.TextFrame.TextRange.Runs(run,-1).Characters(-1,-1).Length;
                         // The run is copied through the clipboard so its formatting comes along.
@@ -123,9 +123,9 @@ namespace MelraRex
             {
                 string tFont="Arial";
                 int tFontSize=24;
-                int tCoutn= pptShape.TextFrame.TextRange.Paragraphs(-1,-1).Count ;
+                int paraCount= pptShape.TextFrame.TextRange.Paragraphs(-1,-1).Count ;
                 int spaceCount=1;
-                for(int para=1;para<=tCoutn;para++)
+                for(int para=1;para<=paraCount;para++)
                 {
                     PowerPoint.ParagraphFormat tParaFormat=pptShape.TextFrame.TextRange.Paragraphs(para,-1).ParagraphFormat ;
                     string p =pptShape.TextFrame.TextRange.Paragraphs(para,-1).Text ;
@@ -562,12 +562,9 @@ namespace MelraRex
             StreamWriter sw = null;
             try
             {
-                System.Reflection.Assembly objAsem;
-                objAsem = System.Reflection.Assembly.GetExecutingAssembly();
-                string LoadPath = objAsem.Location;
                 // The .crs and .au templates are read from the folder holding the running
                 // assembly, not from src.
-                LoadPath = Path.GetDirectoryName(LoadPath);
+                string LoadPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 fs = new FileStream(LoadPath + "\\Course.crs",FileMode.Open,FileAccess.Read);
                 StreamReader sr = new StreamReader(fs);
                 AUList = sr.ReadToEnd();
@@ -585,7 +582,6 @@ namespace MelraRex
                 // An existing Course.crs in dest is overwritten. The same applies to the .cst, .au
                 // and .des copies.
                 File.Copy(SWFProcessPath + "swf\\Course.crs",dest + "\\Course.crs",true);
-                AUList =null;
                 AUList = "\"Block\"";
                 // This builds the course structure table. The first row is "Block" followed by one
                 // "Member" per unit. The second row is "Root" followed by the unit IDs.
@@ -620,7 +616,6 @@ namespace MelraRex
                 sw.Write(AUList);
                 sw.Close();
                 File.Copy(SWFProcessPath + "swf\\Course.cst",dest + "\\Course.cst",true);
-                AUList =null;
                 fs=new FileStream(LoadPath + "\\Course.au",FileMode.Open,FileAccess.Read);
                 sr=new StreamReader(fs);
                 AUList= sr.ReadToEnd();				
@@ -662,7 +657,6 @@ namespace MelraRex
                 sr.Close();
                 fs.Close();
                 File.Copy(SWFProcessPath + "swf\\Course.au",dest + "\\Course.au",true);
-                AUList =null;
                 // The header row of the descriptor file; each unit uses its file name as the
                 // title.
                 AUList= "\"system_id\",\"developer_id\",\"title\",\"description\"";

@@ -208,11 +208,11 @@ namespace MelraRex
 		}
 		public void AdjustMasterTextBox(PowerPoint.Master m)
 		{
-			bool retParam = false;
+			bool done = false;
 			// Repeats until a pass finds nothing to split. Each call changes at most one shape.
-			while(  !retParam ) 
+			while(  !done ) 
 			{
-				retParam = SplitMasterTextBox( m );
+				done = SplitMasterTextBox( m );
 			}
 		}
 		/// <summary>
@@ -368,8 +368,6 @@ namespace MelraRex
 								if( pptShape.Type != MsoShapeType.msoCallout 
 								)
 								{
-									float lineWeight = pptShape.Line.Weight;
-									string lineType = pptShape.Line.Pattern.ToString() ;
 									// Applies only when PowerPoint reports version "11.0". The
 									// shape is nudged by 1 to 1.5 points to make up for how that
 									// version draws it.
@@ -569,7 +567,6 @@ namespace MelraRex
 			int iLeftPos = Convert.ToInt32(bLeft) ;//new 
 			int iTopPos = Convert.ToInt32(bTop);
 			string name = pptAddedObject.AutoShapeType.ToString();
-			string type1 = pptAddedObject.Type.ToString();
 
 			if (pptAddedObject.Type == MsoShapeType.msoAutoShape || pptAddedObject.Type == MsoShapeType.msoCallout )
 			{
@@ -607,8 +604,8 @@ namespace MelraRex
 			//write rotation angle for Layout background independently
 			xmlWriter.WriteElementString("BlockRotation", bRotation.ToString());
 
-			xmlWriter.WriteElementString("LocationX", Convert.ToInt32(iLeftPos).ToString());
-			xmlWriter.WriteElementString("LocationY", Convert.ToInt32(iTopPos).ToString());
+			xmlWriter.WriteElementString("LocationX", iLeftPos.ToString());
+			xmlWriter.WriteElementString("LocationY", iTopPos.ToString());
 			xmlWriter.WriteElementString("Height", bHeight.ToString());
 			xmlWriter.WriteElementString("Width", bWidth.ToString());
 			
@@ -706,19 +703,19 @@ namespace MelraRex
 				int BMPXs = srcImage.Width;
 				srcImage.Dispose();
 
-				Bitmap _Bitmap = new Bitmap(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-"+sl.ToString()+".wmf");
-				_Bitmap.Save(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".wmf", System.Drawing.Imaging.ImageFormat.Wmf);						
+				Bitmap bitmap = new Bitmap(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-"+sl.ToString()+".wmf");
+				bitmap.Save(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".wmf", System.Drawing.Imaging.ImageFormat.Wmf);						
 
-				_Bitmap.Dispose();
+				bitmap.Dispose();
 
 				// Intermediate WMF files are deleted. The BMP stays on disk.
 				File.Delete(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-"+sl.ToString()+".wmf");
 
 				srcImage = Image.FromFile(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".wmf", true);
 
-				_Bitmap = new Bitmap(srcImage, BMPXs, BMPYs);
-				_Bitmap.Save(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".png", System.Drawing.Imaging.ImageFormat.Png);
-				_Bitmap.Dispose();
+				bitmap = new Bitmap(srcImage, BMPXs, BMPYs);
+				bitmap.Save(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".png", System.Drawing.Imaging.ImageFormat.Png);
+				bitmap.Dispose();
 				srcImage.Dispose();
 				File.Delete(currentAssemblyPath+"\\"+shpName+sh.ToString()+"-A"+sl.ToString()+".wmf");
 

@@ -26,7 +26,6 @@ namespace Microsoft.Office.Core
     public enum MsoHyperlinkType { msoHyperlinkRange = 0, msoHyperlinkShape = 1 }
     public enum MsoTextOrientation { msoTextOrientationHorizontal = 1, msoTextOrientationVerticalFarEast = 4 }
     public enum MsoZOrderCmd { msoBringToFront = 0, msoSendBackward = 3 }
-    public enum MsoPatternType { }
 }
 
 namespace Microsoft.Office.Interop.PowerPoint

@@ -48,7 +48,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         internal LineFormat(Shape s) { this.s = s; }
 
         public ColorFormat ForeColor => new ColorFormat(() => s.LineColor, v => { s.LineColor = v; s.Changed(); });
-        public MsoPatternType Pattern => (MsoPatternType)s.LinePattern;
         public float Weight => s.LineWeight;
         public MsoTriState Visible
         {
