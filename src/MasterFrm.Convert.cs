@@ -25,7 +25,6 @@ namespace MelraRex
             int titleMasterCount = 0;
             int bothMastersCount = 0;
             string masterUsed = "";
-            int shapeNameCounter = 1, slideId = 0;
             System.Xml.XmlTextWriter xmlSW_shape = null;
 
             Refresh();
@@ -317,12 +316,12 @@ namespace MelraRex
                                         {
                                             string MstrShapeBehavior = null;
 
-                                            double dDestinationLeftPointMasters = 0.0000;
-                                            double dDestinationRightPointMasters = 0.0000;
-                                            int thHghtMasters = System.Convert.ToInt32(shape.Height);
-                                            int thWdthMasters = System.Convert.ToInt32(shape.Width);
+                                            double calloutLeft = 0.0000;
+                                            double calloutTop = 0.0000;
+                                            int shapeHeight = System.Convert.ToInt32(shape.Height);
+                                            int shapeWidth = System.Convert.ToInt32(shape.Width);
 
-                                            CalcCalloutPos(shape, ref dDestinationLeftPointMasters, ref dDestinationRightPointMasters, thHghtMasters, thWdthMasters);
+                                            CalcCalloutPos(shape, ref calloutLeft, ref calloutTop, shapeHeight, shapeWidth);
 
                                             if (this.zOrderExtra < shape.ZOrderPosition)
                                                 this.zOrderExtra = shape.ZOrderPosition;
@@ -427,7 +426,7 @@ namespace MelraRex
                                                                 System.IO.File.Delete(currentAssemblyPath + "\\bkg_shp" + shape.Name + ".emf");
                                                             }
                                                             int shapeZOrder = shape.ZOrderPosition;
-                                                            SWFCreator.GenImagePNG(1, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(dDestinationLeftPointMasters), System.Convert.ToInt32(dDestinationRightPointMasters), rotation, MstrShapeBehavior, 0, shapeZOrder, 0);
+                                                            SWFCreator.GenImagePNG(1, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(calloutLeft), System.Convert.ToInt32(calloutTop), rotation, MstrShapeBehavior, 0, shapeZOrder, 0);
                                                             System.IO.File.Delete(currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png");
                                                         }
                                                     }
@@ -486,7 +485,7 @@ namespace MelraRex
                                                             }
                                                     float zeroRotation = 0;
                                                     int bkShapeZOrder = shape.ZOrderPosition;
-                                                    SWFCreator.GenImagePNG(1, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(dDestinationLeftPointMasters), System.Convert.ToInt32(dDestinationRightPointMasters), zeroRotation, MstrShapeBehavior, 0, bkShapeZOrder, 0);
+                                                    SWFCreator.GenImagePNG(1, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(calloutLeft), System.Convert.ToInt32(calloutTop), zeroRotation, MstrShapeBehavior, 0, bkShapeZOrder, 0);
                                                     System.IO.File.Delete(currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png");
                                                 }
 
@@ -559,12 +558,12 @@ namespace MelraRex
                                         {
                                             string MstrShapeBehavior = null;
 
-                                            double dDestinationLeftPointMasters = 0.0000;
-                                            double dDestinationRightPointMasters = 0.0000;
-                                            int thHghtMasters = System.Convert.ToInt32(shape.Height);
-                                            int thWdthMasters = System.Convert.ToInt32(shape.Width);
+                                            double calloutLeft = 0.0000;
+                                            double calloutTop = 0.0000;
+                                            int shapeHeight = System.Convert.ToInt32(shape.Height);
+                                            int shapeWidth = System.Convert.ToInt32(shape.Width);
 
-                                            CalcCalloutPos(shape, ref dDestinationLeftPointMasters, ref dDestinationRightPointMasters, thHghtMasters, thWdthMasters);
+                                            CalcCalloutPos(shape, ref calloutLeft, ref calloutTop, shapeHeight, shapeWidth);
 
                                             if (shape.Type == MsoShapeType.msoPicture || shape.Type == MsoShapeType.msoEmbeddedOLEObject)
                                             {
@@ -683,7 +682,7 @@ namespace MelraRex
                                                                         System.IO.File.Delete(currentAssemblyPath + "\\bkg_shp" + shape.Name + ".emf");
                                                                     }
                                                             int shapeZOrder = shape.ZOrderPosition;
-                                                            SWFCreator.GenImagePNG(2, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(dDestinationLeftPointMasters), System.Convert.ToInt32(dDestinationRightPointMasters), rotation, MstrShapeBehavior, 0, shapeZOrder, 0);
+                                                            SWFCreator.GenImagePNG(2, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(calloutLeft), System.Convert.ToInt32(calloutTop), rotation, MstrShapeBehavior, 0, shapeZOrder, 0);
                                                             System.IO.File.Delete(currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png");
 
                                                         }
@@ -758,7 +757,7 @@ namespace MelraRex
                                                             }
                                                     float zeroRotation = 0;
                                                     int bkShapeZOrder = shape.ZOrderPosition;
-                                                    SWFCreator.GenImagePNG(2, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(dDestinationLeftPointMasters), System.Convert.ToInt32(dDestinationRightPointMasters), zeroRotation, MstrShapeBehavior, 0, bkShapeZOrder, 0);
+                                                    SWFCreator.GenImagePNG(2, false, -1, false, currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png", System.Convert.ToInt32(calloutLeft), System.Convert.ToInt32(calloutTop), zeroRotation, MstrShapeBehavior, 0, bkShapeZOrder, 0);
                                                     System.IO.File.Delete(currentAssemblyPath + "\\bkg_shp" + shape.Name + ".png");
 
                                                 }
@@ -769,13 +768,10 @@ namespace MelraRex
                             }
                             myCounterVal = 1;
 
-                            int zOrderForBackgroundPic = 0;
-
                             ActiveDocObj.Application.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewSlide;
 
                             #region strTempFolder
-                            string strTempFolderName = "";
-                            strTempFolderName = currentAssemblyPath + "\\EmbTemp";
+                            string strTempFolderName = currentAssemblyPath + "\\EmbTemp";
                             // To create temp folder for Playing sound purpose 
                             if (!Directory.Exists(strTempFolderName))
                             {
@@ -811,7 +807,7 @@ namespace MelraRex
                                             if (myShape.TextFrame.TextRange.Find(txt, 0, MsoTriState.msoTrue, MsoTriState.msoTrue).ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink.Address != null)
                                             {
                                                 PowerPointAppObj.ActiveWindow.ViewType = PowerPoint.PpViewType.ppViewNormal;
-                                                PowerPointAppObj.ActiveWindow.View.GotoSlide((int)slide.SlideNumber);
+                                                PowerPointAppObj.ActiveWindow.View.GotoSlide(slide.SlideNumber);
                                                 myShape.TextFrame.TextRange.Find(txt, 0, MsoTriState.msoTrue, MsoTriState.msoTrue).Select();
                                                 PowerPointAppObj.ActiveWindow.Selection.TextRange.Font.Color.RGB = 0x0000FF;
                                             }
@@ -877,7 +873,6 @@ namespace MelraRex
                                 shpId[k]++;
                                 int zOrderValue = shape.ZOrderPosition + zOrderExtra + 1;
                                 xmlSW_shape.WriteElementString("ZOrder", zOrderValue.ToString());
-                                string strFlshCustAnim = shape.AnimationSettings.EntryEffect.ToString();
 
                                 if (shape.AnimationSettings.Animate == Microsoft.Office.Core.MsoTriState.msoTrue)
                                 {
@@ -1005,12 +1000,12 @@ namespace MelraRex
                                 }
                                 else
                                 {
-                                    double dDestinationLeftPoint = 0.0000;
-                                    double dDestinationRightPoint = 0.0000;
-                                    int thHght = System.Convert.ToInt32(shape.Height);
-                                    int thWdth = System.Convert.ToInt32(shape.Width);
+                                    double calloutLeft = 0.0000;
+                                    double calloutTop = 0.0000;
+                                    int shapeHeight = System.Convert.ToInt32(shape.Height);
+                                    int shapeWidth = System.Convert.ToInt32(shape.Width);
 
-                                    CalcCalloutPos(shape, ref dDestinationLeftPoint, ref dDestinationRightPoint, thHght, thWdth);
+                                    CalcCalloutPos(shape, ref calloutLeft, ref calloutTop, shapeHeight, shapeWidth);
 
                                     if (shape.Type == MsoShapeType.msoPicture || shape.Type == MsoShapeType.msoEmbeddedOLEObject)
                                     {
@@ -1117,10 +1112,10 @@ namespace MelraRex
                                             img.Dispose();
 
                                         xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
-                                        xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
-                                        xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(dDestinationRightPoint).ToString());
-                                        xmlSW_shape.WriteElementString("Height", thHght.ToString());
-                                        xmlSW_shape.WriteElementString("Width", thWdth.ToString());
+                                        xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(calloutLeft).ToString());
+                                        xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(calloutTop).ToString());
+                                        xmlSW_shape.WriteElementString("Height", shapeHeight.ToString());
+                                        xmlSW_shape.WriteElementString("Width", shapeWidth.ToString());
                                         if (!IsGrouped(shape))
                                         {
                                             // get Hyperlink Also
@@ -1170,10 +1165,10 @@ namespace MelraRex
                                                         bitmap.Dispose();
                                                         image.Dispose();
                                                         xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
-                                                        xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
-                                                        xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(dDestinationRightPoint).ToString());
-                                                        xmlSW_shape.WriteElementString("Height", thHght.ToString());
-                                                        xmlSW_shape.WriteElementString("Width", thWdth.ToString());
+                                                        xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(calloutLeft).ToString());
+                                                        xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(calloutTop).ToString());
+                                                        xmlSW_shape.WriteElementString("Height", shapeHeight.ToString());
+                                                        xmlSW_shape.WriteElementString("Width", shapeWidth.ToString());
                                                         if (!IsGrouped(shape))
                                                         {
                                                             try
@@ -1241,10 +1236,10 @@ namespace MelraRex
                                                                       + "-" + slideCount + ".emf");
                                                         }
                                                         xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
-                                                        xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
-                                                        xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(dDestinationRightPoint).ToString());
-                                                        xmlSW_shape.WriteElementString("Height", thHght.ToString());
-                                                        xmlSW_shape.WriteElementString("Width", thWdth.ToString());
+                                                        xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(calloutLeft).ToString());
+                                                        xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(calloutTop).ToString());
+                                                        xmlSW_shape.WriteElementString("Height", shapeHeight.ToString());
+                                                        xmlSW_shape.WriteElementString("Width", shapeWidth.ToString());
                                                         if (!IsGrouped(shape))
                                                         {
                                                             // get Hyperlink Also
@@ -1320,10 +1315,10 @@ namespace MelraRex
                                                                 File.Delete(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "-" + slideCount + ".wmf");
                                                             }
                                                     xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
-                                                    xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
-                                                    xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(dDestinationRightPoint).ToString());
-                                                    xmlSW_shape.WriteElementString("Height", thHght.ToString());
-                                                    xmlSW_shape.WriteElementString("Width", thWdth.ToString());
+                                                    xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(calloutLeft).ToString());
+                                                    xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(calloutTop).ToString());
+                                                    xmlSW_shape.WriteElementString("Height", shapeHeight.ToString());
+                                                    xmlSW_shape.WriteElementString("Width", shapeWidth.ToString());
                                                     if (!IsGrouped(shape))
                                                     {
                                                         // get Hyperlink Also
@@ -1397,10 +1392,10 @@ namespace MelraRex
                                                             File.Delete(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "_" + slideCount + ".emf");
                                                         }
                                                 xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
-                                                xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
-                                                xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(dDestinationRightPoint).ToString());
-                                                xmlSW_shape.WriteElementString("Height", thHght.ToString());
-                                                xmlSW_shape.WriteElementString("Width", thWdth.ToString());
+                                                xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(calloutLeft).ToString());
+                                                xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(calloutTop).ToString());
+                                                xmlSW_shape.WriteElementString("Height", shapeHeight.ToString());
+                                                xmlSW_shape.WriteElementString("Width", shapeWidth.ToString());
                                                 if (!IsGrouped(shape))
                                                 {
                                                     // get Hyperlink Also
@@ -1475,10 +1470,10 @@ namespace MelraRex
                                                                 File.Delete(currentAssemblyPath + "\\" + shape.Name + myCounterVal + "_" + slideCount + ".emf");
                                                             }
                                                     xmlSW_shape.WriteElementString("Rotation", rotation.ToString());
-                                                    xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(dDestinationLeftPoint).ToString());
-                                                    xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(dDestinationRightPoint).ToString());
-                                                    xmlSW_shape.WriteElementString("Height", thHght.ToString());
-                                                    xmlSW_shape.WriteElementString("Width", thWdth.ToString());
+                                                    xmlSW_shape.WriteElementString("LocationX", Convert.ToInt32(calloutLeft).ToString());
+                                                    xmlSW_shape.WriteElementString("LocationY", Convert.ToInt32(calloutTop).ToString());
+                                                    xmlSW_shape.WriteElementString("Height", shapeHeight.ToString());
+                                                    xmlSW_shape.WriteElementString("Width", shapeWidth.ToString());
                                                     if (!IsGrouped(shape))
                                                     {
                                                         // get Hyperlink Also
@@ -1537,10 +1532,10 @@ namespace MelraRex
                     ActiveDocObj = PowerPointAppObj.ActivePresentation;
                 }
 
-                SWFCreator zzz = new SWFCreator();
-                zzz.Create(currentAssemblyPath + "\\Slides.xml", this);		// Call SWFCreator to initialize ProcessFile
+                SWFCreator creator = new SWFCreator();
+                creator.Create(currentAssemblyPath + "\\Slides.xml", this);		// Call SWFCreator to initialize ProcessFile
                 
-                ListSWF += zzz.GetSWFFileName() + ";";
+                ListSWF += creator.GetSWFFileName() + ";";
                 SwfPath = currentAssemblyPath + "\\preview.swf";
 
 

@@ -18,18 +18,18 @@ namespace MelraRex
 		/// <summary>
 		/// Adjustments on callouts and connectors are fractions of the shape's size. A negative
 		/// value means the tail or bend reaches left of or above the box, so the origin is moved by
-		/// that fraction. For example, Width 200 and X -0.25 move xx by -50. Positive values leave
+		/// that fraction. For example, Width 200 and X -0.25 move left by -50. Positive values leave
 		/// the shape's own Left/Top.
 		/// </summary>
-		private void CalcCalloutPos(PowerPoint.Shape pptShape ,ref double xx ,ref double yy  ,int h,int w)
+		private void CalcCalloutPos(PowerPoint.Shape pptShape ,ref double left ,ref double top  ,int h,int w)
 		{
 			//Callout Coordinates
-			xx=pptShape.Left;
-			yy=pptShape.Top;
+			left=pptShape.Left;
+			top=pptShape.Top;
 			float X =0;
 			float Y =0;
-			float height1=pptShape.Height;
-			float width1=pptShape.Width;
+			float height=pptShape.Height;
+			float width=pptShape.Width;
 			//AutoShape
 			if (pptShape.Type == Microsoft.Office.Core.MsoShapeType.msoAutoShape)
 			{
@@ -38,7 +38,7 @@ namespace MelraRex
 					(pptShape.AutoShapeType == Microsoft.Office.Core.MsoAutoShapeType.msoShapeOvalCallout)||
 					(pptShape.AutoShapeType == Microsoft.Office.Core.MsoAutoShapeType.msoShapeCloudCallout))
 				{
-					// If the shape exposes fewer adjustments than read here, xx/yy keep the plain
+					// If the shape exposes fewer adjustments than read here, left/top keep the plain
 					// Left/Top set above.
 					try
 					{
@@ -51,17 +51,17 @@ namespace MelraRex
 					}
 					if(X<0)
 					{
-						xx = xx + width1*X;
+						left = left + width*X;
 					}
 					if(Y<0)
 					{
-						yy = yy + height1*Y;
+						top = top + height*Y;
 					}
 				}//Connector
 				else if (pptShape.Connector == Microsoft.Office.Core.MsoTriState.msoTrue)
 				{
-					height1=pptShape.Height;
-					width1=pptShape.Width;
+					height=pptShape.Height;
+					width=pptShape.Width;
 					// Straight connectors have no adjustment, so their position stays at Left/Top.
 					switch (pptShape.ConnectorFormat.Type)
 					{
@@ -82,19 +82,19 @@ namespace MelraRex
 							if(X<0)
 							{
 								// Only rotations 0 and 270 are handled. At 270 the first
-								// adjustment runs along the height, so it shifts yy instead of xx.
+								// adjustment runs along the height, so it shifts top instead of left.
 								if(pptShape.Rotation ==0 )
 								{
 									if(X<0)
 									{
-										xx = xx + width1*X;
+										left = left + width*X;
 									}
 								}
 								else if(pptShape.Rotation ==270)
 								{
 									if(X<0)
 									{
-										yy = yy + height1*X;
+										top = top + height*X;
 									}
 								}
 							}
@@ -115,14 +115,14 @@ namespace MelraRex
 								{
 									if(X<0)
 									{
-										xx = xx + width1*X;
+										left = left + width*X;
 									}
 								}
 								else if(pptShape.Rotation ==270)
 								{
 									if(X<0)
 									{
-										yy = yy + height1*X;
+										top = top + height*X;
 									}
 								}
 							}
@@ -136,8 +136,8 @@ namespace MelraRex
 				// pair, the same as the autoshape callouts above.
 				if ( pptShape.AutoShapeType != Microsoft.Office.Core.MsoAutoShapeType.msoShapeLineCallout1)
 				{
-					height1=pptShape.Height;
-					width1=pptShape.Width;
+					height=pptShape.Height;
+					width=pptShape.Width;
 					try
 					{	
 						X =pptShape.Adjustments[1];
@@ -149,19 +149,19 @@ namespace MelraRex
 					}
 					if(X<0)
 					{
-						xx = xx + width1*X;
+						left = left + width*X;
 					}
 					if(Y<0)
 					{
-						yy = yy + height1*Y;
+						top = top + height*Y;
 					}
 				}
 				else if ((pptShape.Callout.Type == Microsoft.Office.Core.MsoCalloutType.msoCalloutOne ) || 
 					(pptShape.Callout.Type == Microsoft.Office.Core.MsoCalloutType.msoCalloutTwo ) ||
 					(pptShape.Callout.Type == Microsoft.Office.Core.MsoCalloutType.msoCalloutThree ))
 				{
-					height1=pptShape.Height;
-					width1=pptShape.Width;
+					height=pptShape.Height;
+					width=pptShape.Width;
 					try
 					{
 						X = pptShape.Adjustments[1];
@@ -173,11 +173,11 @@ namespace MelraRex
 					}
 					if(X<0)
 					{
-						xx = xx + width1*X;
+						left = left + width*X;
 					}
 					if(Y<0)
 					{
-						yy = yy + height1*Y;
+						top = top + height*Y;
 					}
 				}
 				else  if (pptShape.Callout.Type == Microsoft.Office.Core.MsoCalloutType.msoCalloutFour) 
@@ -185,8 +185,8 @@ namespace MelraRex
 					// The four-adjustment callout has two x and two y candidates. The most
 					// negative value of each pair decides the shift, so the box covers the
 					// farthest point of the tail. For example, X1 -0.3 and X2 -0.1 give X -0.3.
-					height1=pptShape.Height;
-					width1=pptShape.Width;
+					height=pptShape.Height;
+					width=pptShape.Width;
 					float X1 ;
 					float Y1;
 					float X2 ;
@@ -232,11 +232,11 @@ namespace MelraRex
 					}
 					if(X<0)
 					{
-						xx = xx + width1*X;
+						left = left + width*X;
 					}
 					if(Y<0)
 					{
-						yy = yy + height1*Y;
+						top = top + height*Y;
 					}
 				}
 			}
@@ -342,17 +342,17 @@ namespace MelraRex
 			//Set License Information
 			if(Trial.isregister())
 			{
-				string name1="";
-				string organisation1="";
-				string email1="";
-				Trial.GetRegInfo(ref name1,ref organisation1,ref email1);
+				string name="";
+				string organisation="";
+				string email="";
+				Trial.GetRegInfo(ref name,ref organisation,ref email);
 				this.lnkLicenseStatus.Text = "This copy of ixritro quickflash is licensed to:";
 				string strMessage = "";
-				if(email1==null || email1=="")
+				if(email==null || email=="")
 				{
-					strMessage = name1;
+					strMessage = name;
 				}else{
-					strMessage = name1 + ", " + email1;
+					strMessage = name + ", " + email;
 				}
 				this.lnkLicenseInfo.Text = strMessage;
 				this.lnkLicenseStatus.Refresh();
@@ -364,10 +364,10 @@ namespace MelraRex
 				int days = Trial.istrial();
 				if( days == 0 )
 				{	
-					this.lnkLicenseStatus.Text=this.lnkLicenseStatus.Text="Your trial period has expired.";
+					this.lnkLicenseStatus.Text="Your trial period has expired.";
 					this.btnConvertToFlash.Enabled = false;
 				}else{
-					this.lnkLicenseStatus.Text=this.lnkLicenseStatus.Text="Trial version for " + Trial.istrial() + " days";
+					this.lnkLicenseStatus.Text="Trial version for " + Trial.istrial() + " days";
 				}
 			}
 		}
@@ -422,9 +422,9 @@ namespace MelraRex
 						{
 							float l = pptShape.Left;
 							float ml = pptShape.TextFrame.MarginLeft;
-							int  inleang = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).IndentLevel;
-							float fm = pptShape.TextFrame.Ruler.Levels[inleang].FirstMargin;
-							float lm = pptShape.TextFrame.Ruler.Levels[inleang].LeftMargin ;
+							int  indentLevel = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).IndentLevel;
+							float fm = pptShape.TextFrame.Ruler.Levels[indentLevel].FirstMargin;
+							float lm = pptShape.TextFrame.Ruler.Levels[indentLevel].LeftMargin ;
 							// The bullet goes at whichever ruler margin is further left, measured
 							// from the shape's left edge plus its inner margin.
 							float fml =   Math.Min(fm,lm);
@@ -503,25 +503,23 @@ namespace MelraRex
 										string fulltext = strLineText.Text;
 										string separators = "\t\r\n\v";//\t, \r, \n, \v
 										char[] delimiters= separators.ToCharArray();
-										string[]Mystring1=null;
-										string[]Mystring2= null;
-										string[]Mystring3= null;
+										string[]pieces= null;
 										// A line with a single run is split on whitespace control
 										// characters. A line with several runs is split at run
 										// boundaries, so each piece keeps one format.
 										if(strLineText.Runs(-1,-1).Count<=1)
 										{
-											Mystring2 = fulltext.Split(delimiters);
+											pieces = fulltext.Split(delimiters);
 										}
 										else
 										{
-											Mystring2 = SplitTextfromRange(strLineText);
+											pieces = SplitTextfromRange(strLineText);
 										}
-										Mystring1=SplitTextFurther(Mystring2);
-										Mystring3 = SplitTab(Mystring1);
+										string[] shortPieces=SplitTextFurther(pieces);
+										string[] tabPieces = SplitTab(shortPieces);
 										int oldindex=0;
 										int count=0;
-										foreach (string text in Mystring3)
+										foreach (string text in tabPieces)
 										{
 											count++;
 											if(text!="" && text!=null && text.Trim()!="")
@@ -534,17 +532,17 @@ namespace MelraRex
 												PowerPoint.TextRange pptTextRange = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Sentences(sentenceID,-1).Lines(lineID,-1).Characters(strIndex+1,text.Length+1);
 												if (pptTextRange.Text.Length>0)
 												{
-														int count3 =sldObj.Hyperlinks.Count;
+														int linkCount =sldObj.Hyperlinks.Count;
 													textColor = pptTextRange.Font.Color.RGB;
-													for(int ix=1 ; ix<=count3 ;ix++)
+													for(int ix=1 ; ix<=linkCount ;ix++)
 													{
 														PowerPoint.Hyperlink  hyp = sldObj.Hyperlinks[ix];
 														if (hyp.Type == Microsoft.Office.Core.MsoHyperlinkType.msoHyperlinkRange)
 														{
-															string strText1 = hyp.TextToDisplay.ToString();
-															int index = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Text.IndexOf(strText1);
-															PowerPoint.TextRange pptTextRange1 = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Characters(index+1,strText1.Length);
-															if(pptTextRange1!=null)
+															string linkText = hyp.TextToDisplay.ToString();
+															int index = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Text.IndexOf(linkText);
+															PowerPoint.TextRange linkRange = pptShape.TextFrame.TextRange.Paragraphs(indexID,-1).Characters(index+1,linkText.Length);
+															if(linkRange!=null)
 															{
 																PowerPoint.PpActionType  iActionType;
 																try
@@ -561,7 +559,7 @@ namespace MelraRex
 																{
 																	iActionType= PowerPoint.PpActionType.ppActionHyperlink;
 																}
-																string domText = pptTextRange1.Text;
+																string domText = linkRange.Text;
 																// Text matching a range hyperlink is drawn in the
 																// scheme's Accent2 colour and forced underlined.
 																if(domText==text && iActionType==PowerPoint.PpActionType.ppActionHyperlink)
@@ -647,7 +645,7 @@ namespace MelraRex
 												}
 												if ( pptShape.Rotation == 270)
 												{
-													float rotation=0;
+													float topStep=0;
 													int ad1 = 10 ; 
 													float ad2 =10;
 													// ad1 and ad2 drop by one for every 50 points of
@@ -655,9 +653,9 @@ namespace MelraRex
 													// ad1 and ad2 of 7. Then x shifts by Left/50 plus
 													// 7/4 (integer, 1), and y shifts by 14/4, which is
 													// 3.5.
-													while(rotation <=  pptShape.Top)
+													while(topStep <=  pptShape.Top)
 													{
-														rotation = rotation + 50;
+														topStep = topStep + 50;
 														ad1 = ad1 -1;
 														ad2 = ad2 - 1;
 													}
@@ -720,9 +718,8 @@ namespace MelraRex
 												{
 													try
 													{
-														PowerPoint.TextRange aa = pptTextRange.Runs(1,1);
-														float b = aa.Font.Size;
-														pptTextRange.Font.Size = b;
+														PowerPoint.TextRange firstRun = pptTextRange.Runs(1,1);
+														pptTextRange.Font.Size = firstRun.Font.Size;
 													}
 													catch
 													{
