@@ -148,7 +148,7 @@ namespace MelraRex
             this.btnRegister.Size = new System.Drawing.Size(88, 24);
             this.btnRegister.TabIndex = 1;
             this.btnRegister.Text = "&Register";
-            this.btnRegister.Click += new System.EventHandler(this.btnRegiste_Click);
+            this.btnRegister.Click += new System.EventHandler(this.btnRegister_Click);
             // 
             // label2
             // 
@@ -363,12 +363,12 @@ namespace MelraRex
                 // Zero days left means the trial has ended, and that text replaces the day count.
                 int trialdays = Trial.istrial();
 
-                LicenseStatus.Text = LicenseStatus.Text = "Trial version for " + Trial.istrial() + " days";
+                LicenseStatus.Text = "Trial version for " + Trial.istrial() + " days";
 
                 if (trialdays == 0)
                 {
 
-                    LicenseStatus.Text = LicenseStatus.Text = "Your trial period has expired";
+                    LicenseStatus.Text = "Your trial period has expired";
 
                 }
 
@@ -376,9 +376,9 @@ namespace MelraRex
             }
         }
 
-        private void btnRegiste_Click(object sender, System.EventArgs e)
+        private void btnRegister_Click(object sender, System.EventArgs e)
         {
-            NewRegistration Registobj = new NewRegistration((MasterFrm)ParentFormRef, versionNo);
+            NewRegistration Registobj = new NewRegistration(ParentFormRef, versionNo);
             // Cancelling the registration dialog leaves both windows as they were. After OK,
             // registration is checked again rather than assumed.
             if (Registobj.ShowDialog() == DialogResult.OK)

@@ -57,8 +57,6 @@ public class Actions{
             {
                 MasterFrm master = new MasterFrm();
                 master.ShowDialog();
-
-                PowerPoint.Application pptApp = Connect.applicationObject;
             }
             catch (Exception)
             {

@@ -16,9 +16,7 @@ namespace MelraRex
 		/// </summary>
 		public static ArrayList Pars(string args)
 		{
-			string ss =""; ;
-			ss = args ;
-			ss = ss.Replace(" ",""); // remove white spaces
+			string ss = args.Replace(" ",""); // remove white spaces
 			// An empty string passes this check, then Convert.ToInt32 throws and the catch reports
 			// it.
 			if(ValidateString(ss)== false)
@@ -53,14 +51,14 @@ namespace MelraRex
 			char [] chArr = new char[1];
 			
 			int  indexCommaFirst  ;
-			int indexHypenFirst;
+			int indexHyphenFirst;
 			indexCommaFirst = input.IndexOf(',',0) ;
-			indexHypenFirst = input.IndexOf('-',0);
+			indexHyphenFirst = input.IndexOf('-',0);
 			
-			if((indexCommaFirst == -1) && (indexHypenFirst == -1))
+			if((indexCommaFirst == -1) && (indexHyphenFirst == -1))
 				arr.Add(Convert.ToInt32(input));
 			
-			if((indexCommaFirst != -1) && (indexHypenFirst == -1))
+			if((indexCommaFirst != -1) && (indexHyphenFirst == -1))
 			{
 				string remainder;
 				string singlenum;
@@ -72,7 +70,7 @@ namespace MelraRex
 			}
 			
 			
-			if((indexCommaFirst == -1) && (indexHypenFirst != -1))
+			if((indexCommaFirst == -1) && (indexHyphenFirst != -1))
 			{
 				chArr[0] = '-';
 				// A count of 2 keeps any further hyphen in s[1], which makes the conversion throw.
@@ -90,7 +88,7 @@ namespace MelraRex
 				addrange(arr,num1,num2);
 			}
 
-			if((indexCommaFirst != -1) && (indexHypenFirst != -1))
+			if((indexCommaFirst != -1) && (indexHyphenFirst != -1))
 			{
 				string remainder,remainder2;
 				int indexComma = input.IndexOf(",");
@@ -145,7 +143,7 @@ namespace MelraRex
 		private static bool ValidateChar(char ch)
 		{
 			char [] arr = new char[12]{'1','2','3','4','5','6','7','8','9','0' , '-', ','} ;
-			for(int g =0 ; g<12 ; g++)
+			for(int g =0 ; g<arr.Length ; g++)
 			{
 				if(ch == arr[g] )
 					return true ;

@@ -79,11 +79,9 @@ namespace MelraRex
 
             string sw_file = chapter;
             try{
-                System.Reflection.Assembly _Assembly = System.Reflection.Assembly.GetExecutingAssembly();
-                root = _Assembly.Location;
                 // Templates, lms_functions.js and SCO_controller_.swf are read from the folder
                 // that holds the running assembly.
-                root = Path.GetDirectoryName(root);
+                root = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 if(frm.chkExe.Checked) {
                     f = new FileStream(root + "\\format_exe_SCORM.htm",FileMode.Open,FileAccess.Read);
                     sr = new StreamReader(f);
@@ -230,9 +228,7 @@ namespace MelraRex
         /// </summary>
         public static void Cleenup(string path)
         {
-            XmlTextReader ir =null;
-			
-            ir = new XmlTextReader(path);
+            XmlTextReader ir = new XmlTextReader(path);
             try{
                 while (ir.Read()){
 				    if(ir.NodeType == XmlNodeType.Element){
@@ -342,8 +338,7 @@ namespace MelraRex
                     return false; 
                 }
                 
-                GraphicsUnit unit=new GraphicsUnit();
-                unit=GraphicsUnit.Pixel;
+                GraphicsUnit unit=GraphicsUnit.Pixel;
 
                 // For a bitmap in pixel units GetBounds starts at 0,0, so Right and Bottom equal
                 // the width and height the Rectangle constructor expects.
@@ -451,8 +446,7 @@ namespace MelraRex
                     return false; 
                 }
                 
-                GraphicsUnit unit=new GraphicsUnit();
-                unit=GraphicsUnit.Pixel;
+                GraphicsUnit unit=GraphicsUnit.Pixel;
 
                 RectangleF boundsF=bmp.GetBounds(ref unit);
                 
@@ -527,8 +521,7 @@ namespace MelraRex
                     return false; 
                 }
                 
-                GraphicsUnit unit=new GraphicsUnit();
-                unit=GraphicsUnit.Pixel;
+                GraphicsUnit unit=GraphicsUnit.Pixel;
 
                 RectangleF boundsF=bmp.GetBounds(ref unit);
                 
