@@ -495,7 +495,10 @@ namespace MelraRex
                                         #region callSlideCreator1
                                         SWFCreator OPT1SWFCreator = new SWFCreator();
                                         OPT1SWFCreator.Create(currentAssemblyPath + "\\Slides.xml", this);		// Call SWFCreator to initialize ProcessFile
-                                        ListSWF += OPT1SWFCreator.GetSWFFileName() + ";";
+                                        if (OPT1SWFCreator.GetSWFFileName() != "")
+                                        {
+                                            ListSWF += OPT1SWFCreator.GetSWFFileName() + ";";
+                                        }
                                         SwfPath = currentAssemblyPath + "\\preview.swf";
                                         #endregion callSlideCreator1
 

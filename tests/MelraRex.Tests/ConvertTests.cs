@@ -238,6 +238,19 @@ namespace MelraRex.Tests
                 }
                 Assert.False(Directory.Exists(host.PathOf("Sample_SWF")));
             }
+            // The whole presentation, whose slide master has shapes: the catalogue title is its name.
+            using (new TrialState())
+            using (Host host = new Host())
+            {
+                Convert(host, f => f.chkSCORMCompliant.Checked = true);
+
+                using (ZipFile zip = new ZipFile(host.PathOf("Sample_SWF.zip")))
+                {
+                    XmlDocument manifest = new XmlDocument();
+                    manifest.Load(zip.GetInputStream(zip.GetEntry("imsmanifest.xml")));
+                    Assert.Equal("Sample", manifest.SelectSingleNode("//*[local-name()='general']/*[local-name()='title']").InnerText);
+                }
+            }
         }
 
         [Fact]
